@@ -1,0 +1,10 @@
+namespace GalnoNex.DataLoggingModule.Constants
+{
+    public class WorkspaceNames : Infrastructure.Interface.Constants.WorkspaceNames
+    {
+    }
+
+    public class UIExtensionSiteNames : Infrastructure.Interface.Constants.UIExtensionSiteNames
+    {
+    }
+}

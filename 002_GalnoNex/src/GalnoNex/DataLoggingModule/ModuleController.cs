@@ -1,0 +1,421 @@
+using System;
+using System.Collections.Generic;
+using Microsoft.Practices.CompositeUI;
+using Microsoft.Practices.CompositeUI.SmartParts;
+using Microsoft.Practices.CompositeUI.UIElements;
+using Microsoft.Practices.CompositeUI.EventBroker;
+using GalnoNex.Infrastructure.Interface;
+using GalnoNex.DataLoggingModule.WorkItems;
+using System.Windows.Forms;
+using Microsoft.Practices.CompositeUI.WinForms;
+using System.Drawing;
+using System.IO;
+using System.Xml.Serialization;
+using Microsoft.Practices.CompositeUI.Utility;
+
+namespace GalnoNex.DataLoggingModule
+{
+    public class ModuleController : GalnoNex.Infrastructure.Interface.LauncherWorkItemController
+    {
+        private List<ToolStripStatusLabel> logging;
+        private ListDockableWindow d;
+        private ToolStripMenuItem t;
+        private byte[] window_guid;
+
+        [EventPublication("LoadLayout", PublicationScope.Global)]
+        public event EventHandler<DataEventArgs<string>> LoadLayout;
+
+        [State("DataLogs")]
+        public List<IDataLog> dataLogs
+        {
+            get
+            {
+                if (WorkItem.State["DataLogs"] == null) WorkItem.State["DataLogs"] = new List<IDataLog>();
+                return (List<IDataLog>)WorkItem.State["DataLogs"];
+            }
+            set
+            {
+                if (value != null && State != null)
+                {
+                    WorkItem.State["DataLogs"] = value;
+                    WorkItem.State.AcceptChanges();
+                }
+            }
+        }
+
+        public ModuleController()
+        {
+            logging = new List<ToolStripStatusLabel>();
+            window_guid = new byte[16];
+            window_guid[15] = (byte)4;
+        }
+
+        public override void Run()
+        {
+            WorkItem.ID = "DataLoggingModule";
+            try
+            {
+                if (File.Exists(Application.StartupPath + @"\state\text_data_logs.xml"))
+                {
+                    XmlSerializer xml = new XmlSerializer(typeof(List<TextDataLog>));
+                    List<TextDataLog> wcache_items;
+                    using (FileStream fs = new FileStream(Application.StartupPath + @"\state\text_data_logs.xml", FileMode.Open))
+                        wcache_items = (List<TextDataLog>)xml.Deserialize(fs);
+                    foreach (TextDataLog wcache_item in wcache_items) dataLogs.Add(wcache_item);
+                }
+            }
+            catch (Exception er)
+            {
+                System.Diagnostics.Trace.WriteLine("Error deserializing text logs. " + er.ToString());
+            }
+            try
+            {
+                if (File.Exists(Application.StartupPath + @"\state\hybrid_data_logs.xml"))
+                {
+                    XmlSerializer xml = new XmlSerializer(typeof(List<HybridDataLog>));
+                    List<HybridDataLog> wcache_items;
+                    using (FileStream fs = new FileStream(Application.StartupPath + @"\state\hybrid_data_logs.xml", FileMode.Open))
+                        wcache_items = (List<HybridDataLog>)xml.Deserialize(fs);
+                    foreach (HybridDataLog wcache_item in wcache_items) dataLogs.Add(wcache_item);
+                }
+            }
+            catch (Exception er)
+            {
+                System.Diagnostics.Trace.WriteLine("Error deserializing hybrid logs. " + er.ToString());
+            }
+            try
+            {
+                if (File.Exists(Application.StartupPath + @"\state\database_data_logs.xml"))
+                {
+                    XmlSerializer xml = new XmlSerializer(typeof(List<DatabaseDataLog>));
+                    List<DatabaseDataLog> wcache_items;
+                    using (FileStream fs = new FileStream(Application.StartupPath + @"\state\database_data_logs.xml", FileMode.Open))
+                        wcache_items = (List<DatabaseDataLog>)xml.Deserialize(fs);
+                    foreach (DatabaseDataLog wcache_item in wcache_items) dataLogs.Add(wcache_item);
+                }
+            }
+            catch (Exception er)
+            {
+                System.Diagnostics.Trace.WriteLine("Error deserializing database logs. " + er.ToString());
+            }
+            try { WorkItem.Load(); }
+            catch { }
+            WorkItem.Terminating += new EventHandler(RootWorkItem_Terminating);
+            d = AddWindow("Data Logs", (Image)Properties.Resources.log1, new Guid(window_guid));
+            d.RequestDraw += new EventHandler<DataEventArgs<DrawItemEventArgs>>(d_RequestDraw);
+            d.DoubleClicked += new EventHandler<DataEventArgs<IListBoxItem>>(d_DoubleClicked);
+            d.RefreshItems += new EventHandler<DataEventArgs<EventArgs>>(d_RefreshItems);
+            d.NewItem += new EventHandler<DataEventArgs<EventArgs>>(d_NewItem);
+            d.EditItem += new EventHandler<DataEventArgs<IListBoxItem>>(d_EditItem);
+            d.RemoveItem += new EventHandler<DataEventArgs<IListBoxItem>>(d_RemoveItem);
+            d.Closing += new TD.SandDock.DockControlClosingEventHandler(d_Closing);
+            ToolStripButton start = d.AddMenuItem((Image)Properties.Resources.clock, "Start/Stop");
+            start.Click += new EventHandler(b_Click);
+            ToolStripButton open = d.AddMenuItem((Image)Properties.Resources.folder, "Open Folder");
+            open.Click += new EventHandler(c_Click);
+            t = AddViewMenuItem("Data Logs", CheckState.Checked);
+            t.Click += new EventHandler(t_Click);
+            if (LoadLayout != null) LoadLayout(this, new DataEventArgs<string>(""));
+            if (!d.IsDocked && !d.IsFloating) t.CheckState = CheckState.Unchecked;
+            RegisterLogs(d);
+
+            //wire logs
+            IDeviceList collection = new IDeviceList((List<IDevice>)WorkItem.RootWorkItem.State["Devices"]);
+            foreach (IDataLog dataLog in dataLogs)
+            {
+                try
+                {
+                    foreach (LogDataHolder source in dataLog.GetDataSources())
+                    {
+                        IDevice device = collection.FindByWorkItemIdentifier(source.DeviceWorkItem);
+                        source.Device = device;
+                    }
+                    dataLog.Wire();
+                    if (dataLog.StartStop == StartStop.Auto) dataLog.StartLogging();
+                }
+                catch (Exception er)
+                {
+                    MessageBox.Show(er.ToString());
+                }
+            }
+        }
+
+        private void c_Click(object sender, EventArgs e)
+        {
+            if (d.SelectedItem != null)
+            {
+                IDataLog log = (IDataLog)d.SelectedItem;
+                try
+                {
+                    TextDataLog ascii_log = (TextDataLog)log;
+                    FileInfo file = new FileInfo(ascii_log.FilePath);
+                    System.Diagnostics.Process p = new System.Diagnostics.Process();
+                    p.StartInfo.FileName = file.Directory.FullName;
+                    p.Start();
+                }
+                catch { }
+            }
+        }
+
+        private void b_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                if (d.SelectedItem != null)
+                {
+                    IDataLog log = (IDataLog)d.SelectedItem;
+                    if (log.isLogging) log.StopLogging();
+                    else log.StartLogging();
+                }
+            }
+            catch (Exception er)
+            {
+                MessageBox.Show(er.ToString());
+            }
+        }
+
+        private void t_Click(object sender, EventArgs e)
+        {
+            if (t.Checked)
+            {
+                d.Close();
+                t.Checked = false;
+            }
+            else
+            {
+                d.Open();
+                t.Checked = true;
+            }
+        }
+
+        private void d_Closing(object sender, TD.SandDock.DockControlClosingEventArgs e)
+        {
+            t.Checked = false;
+        }
+
+        private void RootWorkItem_Terminating(object sender, EventArgs e)
+        {
+            System.Diagnostics.Trace.WriteLine("Starting termination of logging module.");
+            foreach (IDataLog dataLog in dataLogs)
+            {
+                try
+                {
+                    System.Diagnostics.Trace.WriteLine("Unwiring " + dataLog.Name + ".");
+                    dataLog.StopLogging();
+                    dataLog.StartedLogging -= new EventHandler<DataEventArgs<string>>(t_StartedLogging);
+                    dataLog.StoppedLogging -= new EventHandler<DataEventArgs<string>>(t_StoppedLogging);
+                    foreach (LogDataHolder source in dataLog.GetDataSources())
+                    {
+                        source.Unbind();
+                    }
+                }
+                catch (Exception er)
+                {
+                    System.Windows.Forms.MessageBox.Show(er.ToString());
+                }
+            }
+            try
+            {
+                List<TextDataLog> wcache_items = new List<TextDataLog>();
+                foreach (IDataLog wcache_item in dataLogs)
+                    if (wcache_item.GetType() == typeof(TextDataLog))
+                        wcache_items.Add((TextDataLog)wcache_item);
+                XmlSerializer xml = new XmlSerializer(typeof(List<TextDataLog>));
+                Stream f = new FileStream(Application.StartupPath + @"\state\text_data_logs.xml", FileMode.Create);
+                xml.Serialize(f, wcache_items);
+                f.Close();
+            }
+            catch (Exception er)
+            {
+                System.Diagnostics.Trace.WriteLine("Error serializing text logs. " + er.ToString());
+            }
+            try
+            {
+                List<HybridDataLog> wcache_items = new List<HybridDataLog>();
+                foreach (IDataLog wcache_item in dataLogs)
+                    if (wcache_item.GetType() == typeof(HybridDataLog))
+                        wcache_items.Add((HybridDataLog)wcache_item);
+                XmlSerializer xml = new XmlSerializer(typeof(List<HybridDataLog>));
+                Stream f = new FileStream(Application.StartupPath + @"\state\hybrid_data_logs.xml", FileMode.Create);
+                xml.Serialize(f, wcache_items);
+                f.Close();
+            }
+            catch (Exception er)
+            {
+                System.Diagnostics.Trace.WriteLine("Error serializing hybrid logs. " + er.ToString());
+            }
+            try
+            {
+                List<DatabaseDataLog> wcache_items = new List<DatabaseDataLog>();
+                foreach (IDataLog wcache_item in dataLogs)
+                    if (wcache_item.GetType() == typeof(DatabaseDataLog))
+                        wcache_items.Add((DatabaseDataLog)wcache_item);
+                XmlSerializer xml = new XmlSerializer(typeof(List<DatabaseDataLog>));
+                Stream f = new FileStream(Application.StartupPath + @"\state\database_data_logs.xml", FileMode.Create);
+                xml.Serialize(f, wcache_items);
+                f.Close();
+            }
+            catch (Exception er)
+            {
+                System.Diagnostics.Trace.WriteLine("Error serializing database logs. " + er.ToString());
+            }
+        }
+
+        private void RegisterLogs(ListDockableWindow d)
+        {
+            System.Diagnostics.Trace.WriteLine("Registering " + dataLogs.Count + " log(s).");
+            foreach (IDataLog log in dataLogs)
+            {
+                try
+                {
+                    System.Diagnostics.Trace.WriteLine("Registering log " + log.Name);
+                    RegisterListItem(log, d);
+                    log.StartedLogging += new EventHandler<DataEventArgs<string>>(t_StartedLogging);
+                    log.StoppedLogging += new EventHandler<DataEventArgs<string>>(t_StoppedLogging);
+                }
+                catch (Exception er)
+                {
+                    MessageBox.Show(er.ToString());
+                }
+            }
+        }
+
+        private void t_StoppedLogging(object sender, DataEventArgs<string> e)
+        {
+            foreach (ToolStripStatusLabel label in logging)
+            {
+                if ((IDataLog)label.Tag == (IDataLog)sender)
+                {
+                    UpdateStatus(label, StatusMode.StopProgressBar);
+                    logging.Remove(label);
+                    break;
+                }
+            }
+        }
+
+        private void t_StartedLogging(object sender, DataEventArgs<string> e)
+        {
+            ToolStripStatusLabel label = new ToolStripStatusLabel("Logging " + e.Data);
+            label.Tag = (IDataLog)sender;
+            logging.Add(label);
+            UpdateStatus(label, StatusMode.Complete);
+        }
+
+        private void d_NewItem(object sender, DataEventArgs<EventArgs> e)
+        {
+            NewDataLogWorkItem newLogWorkItem = WorkItem.Items.Get<NewDataLogWorkItem>("NewLog");
+            if (newLogWorkItem == null)
+            {
+                newLogWorkItem = WorkItem.Items.AddNew<NewDataLogWorkItem>("NewLog");
+            }
+            newLogWorkItem.Show(WorkItem.Workspaces["MainWorkspace"]);
+        }
+
+        private void d_EditItem(object sender, DataEventArgs<IListBoxItem> e)
+        {
+            IDataLog log = (IDataLog)e.Data;
+            NewDataLogWorkItem newLogWorkItem = WorkItem.Items.Get<NewDataLogWorkItem>("EditLog-" + log.Name);
+            if (newLogWorkItem == null)
+            {
+                newLogWorkItem = WorkItem.Items.AddNew<NewDataLogWorkItem>("EditLog-" + log.Name);
+            }
+            newLogWorkItem.State["TargetLog"] = log;
+            newLogWorkItem.Show(WorkItem.Workspaces["MainWorkspace"]);
+        }
+
+        [EventSubscription("RefreshItems", Thread = ThreadOption.UserInterface)]
+        public void refresh_devices(object sender, DataEventArgs<string> e)
+        {
+            d_RefreshItems(sender, new DataEventArgs<EventArgs>(new EventArgs()));
+        }
+
+        private void d_RefreshItems(object sender, DataEventArgs<EventArgs> e)
+        {
+            try
+            {
+                d.ClearItems();
+                RegisterLogs(d);
+            }
+            catch (Exception er)
+            {
+                MessageBox.Show(er.ToString());
+            }
+        }
+
+        private void d_RemoveItem(object sender, DataEventArgs<IListBoxItem> e)
+        {
+            try
+            {
+                if (dataLogs.Contains((IDataLog)e.Data))
+                {
+                    IDataLog log = (IDataLog)e.Data;
+                    System.Diagnostics.Trace.WriteLine("Removing log " + log.Name);
+                    log.StopLogging();
+                    DataLogWorkItem wi = WorkItem.Items.Get<DataLogWorkItem>(log.WorkItemIdentifier);
+                    if (wi != null) wi.Dispose();
+                    NewDataLogWorkItem editwi = WorkItem.Items.Get<NewDataLogWorkItem>("EditLog-" + log.Name);
+                    if (editwi != null) editwi.Dispose();
+                    dataLogs.Remove((IDataLog)e.Data);
+                    base.WorkItem.State["DataLogs"] = dataLogs;
+                    d.ClearItems();
+                    ((IDisposable)log).Dispose();
+                    log = null;
+                    RegisterLogs(d);
+                }
+            }
+            catch { }
+        }
+
+        private void d_DoubleClicked(object sender, DataEventArgs<IListBoxItem> e)
+        {
+            try
+            {
+                IDataLog log = (IDataLog)e.Data;
+                if (log.isLogging) log.StopLogging();
+                else log.StartLogging();
+            }
+            catch (Exception er)
+            {
+                MessageBox.Show(er.ToString());
+            }
+        }
+
+        private void d_RequestDraw(object sender, DataEventArgs<DrawItemEventArgs> e)
+        {
+            e.Data.DrawBackground();
+            e.Data.DrawFocusRectangle();
+            if (dataLogs.Count > 0)
+            {
+                try
+                {
+                    IDataLog log = dataLogs[e.Data.Index];
+                    SizeF bmpSize = log.Icon.PhysicalDimension;
+                    Image img = log.Icon.GetThumbnailImage(16, 16, null, IntPtr.Zero);
+                    e.Data.Graphics.DrawImage(img, e.Data.Bounds.X + 2, e.Data.Bounds.Y);
+                    e.Data.Graphics.DrawString(log.Name, new Font(FontFamily.GenericSansSerif, 8, FontStyle.Regular), new SolidBrush(Color.Black), e.Data.Bounds.X + 22, e.Data.Bounds.Y + 4);
+                }
+                catch { }
+            }
+        }
+
+        [EventPublication("PublishWindowNames", PublicationScope.Global)]
+        public event EventHandler<DataEventArgs<List<IListBoxItem>>> PublishWindowNames;
+
+        [EventSubscription("RequestWindowNames", Thread = ThreadOption.UserInterface)]
+        public void GetWindowNames(object sender, DataEventArgs<string> e)
+        {
+            if (PublishWindowNames != null) PublishWindowNames(this, new DataEventArgs<List<IListBoxItem>>((List<IListBoxItem>)d.GetItems()));
+        }
+
+        [EventPublication("PublishOpenWindowNames", PublicationScope.Global)]
+        public event EventHandler<DataEventArgs<List<string>>> PublishOpenWindowNames;
+
+        [EventSubscription("RequestOpenWindowNames", Thread = ThreadOption.UserInterface)]
+        public void GetOpenWindowNames(object sender, DataEventArgs<string> e)
+        {
+            List<string> names = new List<string>();
+            foreach (KeyValuePair<string, WorkItem> item in WorkItem.WorkItems) names.Add(item.Key);
+            if (PublishOpenWindowNames != null) PublishOpenWindowNames(this, new DataEventArgs<List<string>>(names));
+        }
+    }
+}
