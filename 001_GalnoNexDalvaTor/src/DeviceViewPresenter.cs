@@ -4,10 +4,8 @@ using Microsoft.Practices.CompositeUI.EventBroker;
 using Microsoft.Practices.CompositeUI.SmartParts;
 using Microsoft.Practices.CompositeUI.WinForms;
 
-using Cyvira.Devices;
-using Cyvira.Devices.Common.Events;
 
-using Cyvira.Infrastructure.Common;
+using GalnoNex.Infrastructure.Interface.Measurement;
 
 using GalnoNex.Infrastructure.Interface;
 using GalnoNex.Infrastructure.Interface.ViewItems;
@@ -19,7 +17,7 @@ namespace GalnoNex.DalvaTor
     {
         #region DPM:
         #region OnPollCompleted
-        public event EventHandler<EventArgs<DataFrame>> OnPollCompleted;
+        public event EventHandler<EventArgs<MeasurementParameterList>> OnPollCompleted;
         #endregion OnPollCompleted
         #endregion DPM:
 
@@ -41,10 +39,10 @@ namespace GalnoNex.DalvaTor
             base.OnViewReady();
         }
 
-        void Device_OnPollCompleted(object sender, EventArgs<DataFrame> e)
+        void Device_OnPollCompleted(object sender, EventArgs<MeasurementParameterList> e)
         {
             if (OnPollCompleted != null)
-                OnPollCompleted(this, new EventArgs<DataFrame>(e.Data));
+                OnPollCompleted(this, new EventArgs<MeasurementParameterList>(e.Data));
         }
 
         public DeviceWrapper GetDevice()
@@ -74,7 +72,7 @@ namespace GalnoNex.DalvaTor
                 ISmartPartInfo viewInfoWindow = new WindowSmartPartInfo()
                 {
                     Title = Device.Name,
-                    Icon = Resources.device_icon,
+                    Icon = Properties.Resources.device_icon,
                     Description = Device.Name,
                     Width = 680,
                     Height = 485

@@ -1,9 +1,7 @@
-using Cyvira.Devices;
 using Cyvira.Infrastructure;
 using Cyvira.Infrastructure.Exceptions;
 using GalnoNex.DalvaTor.Properties;
 using GalnoNex.DalvaTor.WorkItems;
-using GalnoNex.DalvaTor.WorkItems.FPDeviceView;
 using GalnoNex.Infrastructure.Interface;
 using GalnoNex.Infrastructure.Interface.ViewItems;
 using Microsoft.Practices.CompositeUI;
@@ -26,6 +24,7 @@ namespace GalnoNex.DalvaTor
         {
             base.Load();
 
+            _rootWorkItem.Items.Add(new DeviceFactory(_rootWorkItem), "DeviceFactory");
             _rootWorkItem.WorkItems.AddNew<ControlledWorkItem<ModuleController>>().Controller.Run();
         }
     }

@@ -1,11 +1,10 @@
-using Cyvira.Devices;
-using Cyvira.Devices.Common.Events;
 using Cyvira.Infrastructure;
 using GalnoNex.DalvaTor.WorkItems;
-using GalnoNex.DalvaTor.WorkItems.FPDeviceView;
 using GalnoNex.Infrastructure.Interface;
 using GalnoNex.Infrastructure.Interface.ViewItems;
 using Microsoft.Practices.CompositeUI.Collections;
+using Microsoft.Practices.CompositeUI.EventBroker;
+using Microsoft.Practices.CompositeUI.Utility;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -22,6 +21,9 @@ namespace GalnoNex.DalvaTor
         }
 
         private DeviceFactory DeviceFactory { get; set; }
+
+        [EventPublication(Constants.EventTopicNames.ModifyDevice, PublicationScope.Global)]
+        public event EventHandler<DataEventArgs<DalvaTor>> ModifyDevice;
 
         public ModuleController() : base("Devices", "DalvaTorModule")
         {
@@ -46,6 +48,31 @@ namespace GalnoNex.DalvaTor
 
                 window.Show(WorkItem.Workspaces["MainWorkspace"]);
             });
+
+            DockableWindow.AddButton("Modify", Properties.Resources.config.ToBitmap(), () =>
+            {
+                if ((DockableWindow.SelectedItem as DeviceWrapper)?.InternalDevice is DalvaTor device)
+                    ModifyDevice?.Invoke(this, new DataEventArgs<DalvaTor>(device));
+            });
+        }
+
+        [EventSubscription(Constants.EventTopicNames.ModifyDevice, Thread = ThreadOption.UserInterface)]
+        public void OnModifyDevice(object sender, DataEventArgs<DalvaTor> e)
+        {
+            ModifyDeviceWorkItem window = WorkItem.Items.Get<ModifyDeviceWorkItem>("Modify" + e.Data.WorkItemIdentifier);
+            if (window == null)
+            {
+                window = WorkItem.Items.AddNew<ModifyDeviceWorkItem>("Modify" + e.Data.WorkItemIdentifier);
+            }
+
+            window.State["Device"] = e.Data;
+            window.Show(WorkItem.Workspaces["MainWorkspace"]);
+        }
+
+        [EventSubscription("RefreshItems", Thread = ThreadOption.UserInterface)]
+        public void OnRefreshItems(object sender, DataEventArgs<string> e)
+        {
+            OnItemsRefreshing();
         }
 
         protected override void CreateAndPopulateItems()
@@ -73,7 +100,7 @@ namespace GalnoNex.DalvaTor
                 }
 
 
-                foreach (IDeviceExtended device in DeviceFactory.Devices)
+                foreach (IDevice device in DeviceFactory.Devices)
                 {
                     if (!Items.Any(d => d.InternalDevice == device))
                     {
@@ -117,17 +144,6 @@ namespace GalnoNex.DalvaTor
 
             try
             {
-                if (item.IsFP)
-                {
-                    FPDeviceViewWorkItem window = WorkItem.Items.Get<FPDeviceViewWorkItem>(item.WorkItemIdentifier);
-                    if (window == null)
-                    {
-                        window = WorkItem.Items.AddNew<FPDeviceViewWorkItem>(item.WorkItemIdentifier);
-                    }
-
-                    window.Show(WorkItem.Workspaces["MainWorkspace"], item.WorkItemIdentifier);
-                }
-                else
                 {
                     DeviceViewWorkItem window = WorkItem.Items.Get<DeviceViewWorkItem>(item.WorkItemIdentifier);
                     if (window == null)

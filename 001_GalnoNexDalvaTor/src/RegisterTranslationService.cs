@@ -14,7 +14,7 @@ namespace GalnoNex.DalvaTor
         public RegisterTranslationService(DeviceRegisterList registers)
         {
             _registers = registers;
-            Module[] modules = Assembly.GetExecutingAssembly().GetModules();
+            System.Reflection.Module[] modules = Assembly.GetExecutingAssembly().GetModules();
             String path = System.IO.Path.GetDirectoryName(modules[0].FullyQualifiedName);
             if (path != "" && path[path.Length - 1] != System.IO.Path.DirectorySeparatorChar)
                 path += System.IO.Path.DirectorySeparatorChar;

@@ -2,8 +2,7 @@ using GalnoNex.Infrastructure.Interface;
 
 namespace GalnoNex.ScriptingModule
 {
-    public interface IProvideDevices
+    public interface IProvideDevices : GalnoNex.Infrastructure.Interface.IProvideDevices
     {
-        IDevice GetDevice(int comPort, string identifier);
     }
 }

@@ -126,7 +126,7 @@ namespace GalnoNex.DataLoggingModule
         }
         /// <summary>
         /// Split times of day as minutes after midnight, from 0 to 1439, so 90 means 01:30; sorted
-        /// in place whenever a Time or DateTime split is scheduled.
+        /// in place whenever a DateTime or ScheduleHourly split is scheduled.
         /// </summary>
         private List<int> _splitTimes = new List<int>();
 
@@ -286,7 +286,7 @@ namespace GalnoNex.DataLoggingModule
                 // Time-based splits are checked only when a poll arrives, so a split happens at
                 // the first poll after it falls due.
                 if ((_splitType == Infrastructure.Interface.SplitType.Minutes ||
-                    _splitType == Infrastructure.Interface.SplitType.Time ||
+                    _splitType == Infrastructure.Interface.SplitType.ScheduleHourly ||
                     _splitType == Infrastructure.Interface.SplitType.DateTime) && (_nextSplit <= DateTime.Now))
                     SplitFile();
             }
@@ -321,7 +321,7 @@ namespace GalnoNex.DataLoggingModule
             _fileWriter = new StreamWriter(fs);
             if (_splitType == Infrastructure.Interface.SplitType.Minutes)
                 _nextSplit = DateTime.Now.AddMinutes(_splitMinutes);
-            else if (_splitType == Infrastructure.Interface.SplitType.DateTime || _splitType == Infrastructure.Interface.SplitType.Time)
+            else if (_splitType == Infrastructure.Interface.SplitType.DateTime || _splitType == Infrastructure.Interface.SplitType.ScheduleHourly)
             {
                 _splitTimes.Sort();
                 _nextSplit = FindNextSplit(DateTime.Now);
@@ -392,7 +392,7 @@ namespace GalnoNex.DataLoggingModule
             if (_workingFile == null || NameInSeries)
                 SplitFile();
             else if ((_splitType == Infrastructure.Interface.SplitType.Minutes ||
-                        _splitType == Infrastructure.Interface.SplitType.Time ||
+                        _splitType == Infrastructure.Interface.SplitType.ScheduleHourly ||
                         _splitType== Infrastructure.Interface.SplitType.DateTime) && (_nextSplit <= DateTime.Now))
                 SplitFile();
             else

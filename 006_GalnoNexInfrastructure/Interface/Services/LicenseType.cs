@@ -1,0 +1,8 @@
+namespace GalnoNex.Infrastructure.Interface.Services
+{
+    public enum LicenseType
+    {
+        Evaluation,
+        Full
+    }
+}
