@@ -4,8 +4,10 @@ set -uo pipefail
 cd "$(dirname "$0")/.."
 dotnet build GalnoNex.slnx -nologo -v q -clp:ErrorsOnly || exit 1
 cp -f ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.* bin/
-export MONO_IOMAP=all
-rm -rf bin/state bin/logs bin/license.fvl
+shim=stubs/instrument/libptyshim.so
+[ -f $shim ] || cc -shared -fPIC -o $shim stubs/instrument/ptyshim.c -ldl
+export MONO_IOMAP=all LD_PRELOAD=$PWD/$shim
+rm -rf bin/state bin/logs bin/license.fvl "bin/support files/defaults"
 out=$(mktemp)
 xvfb-run -a -s "-screen 0 1280x1024x24" mono bin/xunit.console.exe bin/GalnoNex.Tests.dll -noshadow -noappdomain -parallel none 2>&1 | tee "$out"
 total=$(grep -oE "Total: [0-9]+" "$out" | tail -1 | grep -oE "[0-9]+" || echo 0)

@@ -92,18 +92,13 @@ namespace Microsoft.Practices.CompositeUI
             State.ReplaceWith(svc.Load(ID), ID);
         }
 
-        /// <summary>Saves this work item's state, then the non-empty states of its child work items.</summary>
+        /// <summary>Saves this work item's state.</summary>
         public void Save()
         {
             IStatePersistenceService svc = PersistenceService();
             State.ID = ID;
             svc.Save(State);
             State.AcceptChanges();
-            foreach (KeyValuePair<string, WorkItem> child in WorkItems)
-            {
-                try { if (child.Value.State.Keys.Count > 0) child.Value.Save(); }
-                catch (Exception e) { Trace.WriteLine("Unable to save state of work item " + child.Value.ID + ": " + e.Message); }
-            }
         }
 
         private IStatePersistenceService PersistenceService()

@@ -1,0 +1,72 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using GalnoNex.Infrastructure.Interface.Services;
+using GalnoNex.Infrastructure.Shell;
+using Microsoft.Practices.CompositeUI;
+using Microsoft.Practices.CompositeUI.Services;
+using Xunit;
+
+namespace GalnoNex.Tests
+{
+    /// <summary>
+    /// Starts the shell once for the tests, behind the licence check: as Main does after it, with
+    /// new ShellApplication().Run(), from the root state a licensed run leaves (its licence and remembered port).
+    /// </summary>
+    public sealed class ShellFixture : IDisposable
+    {
+        public static readonly string ProgramFolder = Path.GetDirectoryName(typeof(ShellFixture).Assembly.Location);
+        public const int Port = 3;
+
+        private readonly Thread ui;
+        internal ShellApplication App { get; private set; }
+        public ShellForm Shell { get; private set; }
+        public WorkItem Root => App.RootWorkItem;
+        public Instrument Instrument { get; }
+
+        public ShellFixture()
+        {
+            Instrument = new Instrument(Port, "A:MC,B:M");
+            var state = new State("RootWorkItem");
+            state["PortNames"] = new Dictionary<int, string> { { Port, "COM" + Port } };
+            state["License"] = new InternalLicense { Type = LicenseType.Full, Expiration = DateTime.Now.AddYears(1) };
+            new FileStatePersistenceService(Path.Combine(ProgramFolder, "state")).Save(state);
+
+            ui = new Thread(() => { App = new ShellApplication(); App.Run(); });
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.IsBackground = true;
+            ui.Start();
+            Shell = Wait(() => App?.RootWorkItem?.Items.Select(i => i.Value).OfType<ShellForm>().FirstOrDefault(s => s.Visible), 90);
+        }
+
+        /// <summary>Runs f on the shell's thread.</summary>
+        public T OnUi<T>(Func<T> f) => (T)Shell.Invoke(f);
+
+        public void OnUi(Action a) => Shell.Invoke(a);
+
+        public static T Wait<T>(Func<T> probe, int seconds) where T : class
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            for (; ; Thread.Sleep(100))
+            {
+                T value = null;
+                try { value = probe(); } catch (InvalidOperationException) { }
+                if (value != null) return value;
+                if (DateTime.Now > end) throw new TimeoutException("Gave up waiting after " + seconds + " s.");
+            }
+        }
+
+        public void Dispose()
+        {
+            OnUi(() => Shell.Close());
+            ui.Join(30000);
+            Instrument.Dispose();
+        }
+    }
+
+    [CollectionDefinition("Shell")]
+    public class ShellCollection : ICollectionFixture<ShellFixture> { }
+}
