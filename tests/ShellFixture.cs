@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
 using GalnoNex.Infrastructure.Interface.Services;
@@ -43,9 +45,13 @@ namespace GalnoNex.Tests
         }
 
         /// <summary>Runs f on the shell's thread.</summary>
-        public T OnUi<T>(Func<T> f) => (T)Shell.Invoke(f);
+        public T OnUi<T>(Func<T> f)
+        {
+            try { return (T)Shell.Invoke(f); }
+            catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
+        }
 
-        public void OnUi(Action a) => Shell.Invoke(a);
+        public void OnUi(Action a) => OnUi(() => { a(); return 0; });
 
         public static T Wait<T>(Func<T> probe, int seconds) where T : class
         {
