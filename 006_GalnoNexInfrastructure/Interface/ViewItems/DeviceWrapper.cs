@@ -44,6 +44,8 @@ namespace GalnoNex.Infrastructure.Interface.ViewItems
                 if (_device == null)
                     return;
                 _device.ValidPoll += Device_ValidPoll;
+                if (!string.IsNullOrEmpty(_name))
+                    _device.Name = _name;
                 if (string.IsNullOrEmpty(DeviceIdentifier))
                 {
                     DeviceIdentifier = _device.DeviceIdentifier;
