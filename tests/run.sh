@@ -6,7 +6,7 @@ dotnet build GalnoNex.slnx -nologo -v q -clp:ErrorsOnly || exit 1
 cp -f ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.* bin/
 shim=stubs/instrument/libptyshim.so
 [ -f $shim ] || cc -shared -fPIC -o $shim stubs/instrument/ptyshim.c -ldl
-export MONO_IOMAP=all LD_PRELOAD=$PWD/$shim
+export MONO_IOMAP=all MONO_MANAGED_WATCHER=1 LD_PRELOAD=$PWD/$shim
 rm -rf bin/state bin/logs bin/license.fvl "bin/support files/defaults"
 out=$(mktemp)
 xvfb-run -a -s "-screen 0 1280x1024x24" mono bin/xunit.console.exe bin/GalnoNex.Tests.dll -noshadow -noappdomain -parallel none 2>&1 | tee "$out"

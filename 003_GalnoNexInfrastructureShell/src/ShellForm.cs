@@ -39,7 +39,7 @@ namespace GalnoNex.Infrastructure.Shell
 
             leftDockPanel = new Panel();
             leftDockPanel.Dock = DockStyle.Left;
-            leftDockPanel.Width = 240;
+            leftDockPanel.Width = 300;
 
             Splitter splitter = new Splitter();
             splitter.Dock = DockStyle.Left;

@@ -22,5 +22,5 @@ while [ ! -e "$link" ] && [ $i -lt 50 ]; do sleep 0.1; i=$((i + 1)); done
 cd "$root/bin"
 mcs -nologo -r:Microsoft.Practices.CompositeUI.dll -out:seedport.exe "$here/seedport.cs"
 mono seedport.exe state "$port"
-export MONO_IOMAP=all LD_PRELOAD="$here/libptyshim.so"
+export MONO_IOMAP=all MONO_MANAGED_WATCHER=1 LD_PRELOAD="$here/libptyshim.so"
 if [ -n "$DISPLAY" ]; then mono GalnoNex.exe "$@"; else xvfb-run -a mono GalnoNex.exe "$@"; fi

@@ -49,6 +49,7 @@ namespace GalnoNex.DataLoggingModule
                 this._type = value;
             }
         }
+        [XmlIgnore]
         public System.Drawing.Image Icon
         {
             // Assignments are ignored, and the icon is always the database resource.

@@ -25,6 +25,7 @@ namespace GalnoNex.DataLoggingModule
         private LogType _type;
         public LogType Type { get { return _type; } set { _type = value; } }
 
+        [XmlIgnore]
         public System.Drawing.Image Icon
         {
             get { return Properties.Resources.hybrid; }

@@ -1,0 +1,191 @@
+using System;
+using System.Data.Odbc;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using GalnoNex.DataLoggingModule;
+using GalnoNex.DataLoggingModule.WorkItems;
+using GalnoNex.Infrastructure.Interface;
+using GalnoNex.Infrastructure.Interface.Measurement;
+using Xunit;
+
+namespace GalnoNex.Tests
+{
+    /// <summary>Data logs of the simulated instruments' polls.</summary>
+    [Collection("Shell")]
+    public class DataLogTests : IDisposable
+    {
+        private readonly ShellFixture shell;
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "galnonex-logs-" + Guid.NewGuid().ToString("N"));
+        private readonly DalvaTor.DalvaTor a, b;
+
+        public DataLogTests(ShellFixture shell)
+        {
+            this.shell = shell;
+            Directory.CreateDirectory(folder);
+            a = DeviceTests.Connect(shell, "A");
+            b = DeviceTests.Connect(shell, "B");
+        }
+
+        public void Dispose() => Directory.Delete(folder, true);
+
+        private TextDataLog TextLog(string name, string delimiter, StartStop startStop = StartStop.Manual) => new TextDataLog
+        {
+            Name = name,
+            FilePath = Path.Combine(folder, name + (delimiter == "," ? ".csv" : ".txt")),
+            Delimiter = delimiter,
+            Type = delimiter == "," ? LogType.TextDelimited : LogType.TextSpaceDelimited,
+            StartStop = startStop,
+            NameInSeries = true
+        };
+
+        private static ParameterTypeList Types(params ParameterType[] types) => new ParameterTypeList(types);
+
+        private static void Until(Func<bool> condition, int seconds, string what) =>
+            ShellFixture.Wait(() => condition() ? what : null, seconds);
+
+        private string[] Lines(TextDataLog log, int series = 1) =>
+            File.ReadAllLines(Path.Combine(folder, log.Name + "_" + series + Path.GetExtension(log.FilePath)));
+
+        [Fact]
+        public void TextAndCsvLogsOfTwoDevicesStartFromTheDataLogsWindowAndWriteAHeaderAndOneRowPerPoll()
+        {
+            var controller = ShellTests.Controller<ModuleController>(shell);
+            var window = (ListDockableWindow)shell.OnUi(() => shell.Shell.WindowManager.DockControls.Single(w => w.Text == "Data Logs"));
+            ListBox list = shell.OnUi(() => window.Controls.OfType<ListBox>().Single());
+            foreach (TextDataLog log in new[] { TextLog("spaced", " "), TextLog("flow", ",") })
+            {
+                log.AddDataSource(a, Types(ParameterType.Pressure, ParameterType.MassFlow));
+                log.AddDataSource(b, Types(ParameterType.Pressure, ParameterType.VolumetricFlow));
+                shell.OnUi(() =>
+                {
+                    NewDataLogWorkItem editor = controller.WorkItem.Items.AddNew<NewDataLogWorkItem>();
+                    editor.Items.AddNew<NewDataLogViewPresenter>().SaveLog(log, null);
+                    list.SelectedItem = log;
+                    typeof(Control).GetMethod("OnDoubleClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(list, new object[] { EventArgs.Empty });
+                });
+                try
+                {
+                    Assert.True(log.isLogging);
+                    Assert.Contains("Logging " + log.Name + "_1", shell.OnUi(() => string.Join("|", shell.Shell.MainStatusStrip.Items.Cast<ToolStripItem>().Select(i => i.Text))));
+                    Until(() => Lines(log).Count(l => l.StartsWith(a.Name)) >= 2 && Lines(log).Any(l => l.StartsWith(b.Name)), 15, "rows of both devices");
+                }
+                finally
+                {
+                    shell.OnUi(() => list.GetType().GetMethod("OnDoubleClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(list, new object[] { EventArgs.Empty }));
+                    shell.OnUi(() => controller.dataLogs.Remove(log));
+                }
+                Assert.False(log.isLogging);
+                string d = log.Delimiter;
+                string[] lines = Lines(log);
+                Assert.Equal($"Identifier{d}Pressure{d}Mass Flow{d}Volumetric Flow{d}Date{d}Time", lines[0]);
+                string[] row = lines.First(l => l.StartsWith(b.Name)).Split(d[0]);
+                Assert.Equal(6, row.Length);
+                Assert.True(double.Parse(row[1]) > 10);
+                Assert.Equal("", row[2]);
+                Assert.True(double.Parse(row[3]) > 0);
+                Assert.DoesNotContain(shell.OnUi(() => shell.Shell.MainStatusStrip.Items.Cast<ToolStripItem>().Select(i => i.Text).ToArray()), t => t.StartsWith("Logging " + log.Name));
+            }
+        }
+
+        [Fact]
+        public void ADatabaseLogInsertsRowsIntoMariaDb()
+        {
+            string table = "log" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string connection = string.Format(GalnoNex.DataLoggingModule.Properties.Settings.Default.ConnectionStringMySQL, "localhost", "3306", "galnonex", "galnonex", "galnonex", "");
+            var log = new DatabaseDataLog { Name = table, Type = LogType.MySQLDatabase, ConnectionString = connection, DatabaseTable = table };
+            log.AddDataSource(a, Types(ParameterType.Pressure, ParameterType.MassFlow, ParameterType.SetPoint));
+            log.StartLogging();
+            Thread.Sleep(3500);
+            log.StopLogging();
+            using (var db = new OdbcConnection(connection))
+            {
+                db.Open();
+                try
+                {
+                    var rows = new OdbcCommand("SELECT DeviceName, Pressure, MassFlow, Temperature FROM " + table, db).ExecuteReader();
+                    int count = 0;
+                    while (rows.Read())
+                    {
+                        count++;
+                        Assert.Equal(a.Name, rows.GetString(0));
+                        Assert.True(double.Parse(rows.GetString(1)) > 10);
+                        Assert.False(rows.IsDBNull(2));
+                        Assert.True(rows.IsDBNull(3));
+                    }
+                    rows.Close();
+                    Assert.True(count >= 2, count + " rows");
+                }
+                finally { new OdbcCommand("DROP TABLE " + table, db).ExecuteNonQuery(); }
+            }
+        }
+
+        [Fact]
+        public void AnAlarmStartsALogThatStopsAfterItsMinutes()
+        {
+            TextDataLog log = TextLog("alarm", ",", StartStop.OnAlarm);
+            log.AlarmMinutes = 0.05;
+            log.AddDataSource(a, Types(ParameterType.Pressure));
+            MeasurementParameter pressure = a.MeasuredParameters.FindByType(ParameterType.Pressure);
+            try
+            {
+                Thread.Sleep(1500);
+                Assert.False(log.isLogging);
+                pressure.HighAlarmValue = new Alarm { value = 1 };
+                Until(() => log.isLogging, 5, "started by the alarm");
+                pressure.HighAlarmValue = null;
+                Until(() => !log.isLogging, 10, "stopped after its minutes");
+            }
+            finally
+            {
+                pressure.HighAlarmValue = null;
+                log.Dispose();
+            }
+            Assert.True(Lines(log).Length >= 2);
+        }
+
+        [Fact]
+        public void AScheduleStartsAndStopsALog()
+        {
+            TextDataLog log = TextLog("timed", ",", StartStop.Schedule);
+            log.StartStopSchedule = new LogSchedule { NextStart = DateTime.Now.AddSeconds(2), NextStop = DateTime.Now.AddSeconds(5), Repeat = SchedRepeat.Once };
+            log.AddDataSource(a, Types(ParameterType.Pressure));
+            try
+            {
+                Assert.False(log.isLogging);
+                Until(() => log.isLogging, 10, "started by the schedule");
+                Until(() => !log.isLogging, 10, "stopped by the schedule");
+            }
+            finally { log.Dispose(); }
+            Assert.True(Lines(log).Length >= 2);
+        }
+
+        [Fact]
+        public void SizeAndMinutesSplitsOpenTheNextFile()
+        {
+            TextDataLog bySize = TextLog("size", ",");
+            bySize.SplitType = SplitType.FileSize;
+            bySize.Split_Bytes = 300;
+            TextDataLog byMinutes = TextLog("minutes", ",");
+            byMinutes.SplitType = SplitType.Time;
+            byMinutes.SplitMinutes = 0.05;
+            foreach (TextDataLog log in new[] { bySize, byMinutes })
+            {
+                log.AddDataSource(a, Types(ParameterType.Pressure, ParameterType.MassFlow));
+                log.StartLogging();
+            }
+            try
+            {
+                Until(() => File.Exists(Path.Combine(folder, "size_2.csv")), 20, "a second file by size");
+                Until(() => File.Exists(Path.Combine(folder, "minutes_2.csv")), 20, "a second file by minutes");
+                Assert.True(new FileInfo(Path.Combine(folder, "size_1.csv")).Length >= 300);
+            }
+            finally
+            {
+                bySize.Dispose();
+                byMinutes.Dispose();
+            }
+        }
+    }
+}
