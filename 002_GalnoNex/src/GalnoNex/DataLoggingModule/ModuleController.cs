@@ -417,5 +417,14 @@ namespace GalnoNex.DataLoggingModule
             foreach (KeyValuePair<string, WorkItem> item in WorkItem.WorkItems) names.Add(item.Key);
             if (PublishOpenWindowNames != null) PublishOpenWindowNames(this, new DataEventArgs<List<string>>(names));
         }
+
+        [EventSubscription("ShowWindow", Thread = ThreadOption.UserInterface)]
+        public void ShowWindow(object sender, DataEventArgs<string> e)
+        {
+            NewDataLogWorkItem window = WorkItem.Items.Get<NewDataLogWorkItem>(e.Data);
+            if (window != null) window.Show(WorkItem.Workspaces["MainWorkspace"]);
+            else foreach (IDataLog log in dataLogs)
+                    if (log.WorkItemIdentifier == e.Data || "EditLog-" + log.Name == e.Data) d_EditItem(sender, new DataEventArgs<IListBoxItem>(log));
+        }
     }
 }

@@ -1,0 +1,131 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using GalnoNex.Infrastructure.Interface;
+using GalnoNex.Infrastructure.Interface.Measurement;
+using GalnoNex.ScriptingModule;
+using Microsoft.Practices.CompositeUI;
+using Xunit;
+
+namespace GalnoNex.Tests
+{
+    /// <summary>Scripts run in their window against the simulated instruments.</summary>
+    [Collection("Shell")]
+    public class ScriptTests
+    {
+        private readonly ShellFixture shell;
+        private readonly DalvaTor.DalvaTor a;
+
+        public ScriptTests(ShellFixture shell)
+        {
+            this.shell = shell;
+            a = DeviceTests.Connect(shell, "A");
+        }
+
+        private static ScriptCommand Command(double time, string method, string parameter, string device = "A@COM3") =>
+            new ScriptCommand { Time = time, MethodName = method, ParameterString = parameter, TargetDeviceIdentifier = device };
+
+        /// <summary>Opens the script's window as a double-click in the Scripts list does, and presses its button.</summary>
+        private RichTextBox Press(Script script, string button)
+        {
+            var module = shell.Root.WorkItems.Select(w => w.Value).OfType<ControlledWorkItem<ModuleController>>().Single();
+            return shell.OnUi(() =>
+            {
+                ScriptWorkItem window = module.Items.Get<ScriptWorkItem>(script.WorkItemIdentifier) ?? module.Items.AddNew<ScriptWorkItem>(script.WorkItemIdentifier);
+                window.State["Script"] = script;
+                window.Show(module.Workspaces["MainWorkspace"]);
+                ScriptView view = window.Items.Select(i => i.Value).OfType<ScriptView>().Single();
+                List<Control> all = new List<Control>();
+                for (var stack = new Stack<Control>(new[] { (Control)view }); stack.Count > 0;)
+                    foreach (Control c in stack.Pop().Controls) { all.Add(c); stack.Push(c); }
+                all.OfType<Button>().Single(b => b.Text == button).PerformClick();
+                return all.OfType<RichTextBox>().Single();
+            });
+        }
+
+        private string Text(RichTextBox output) => shell.OnUi(() => output.Text);
+
+        private static double SetPoint(DalvaTor.DalvaTor device) =>
+            DeviceTests.Value(DeviceTests.NextPoll(device, p => true), ParameterType.SetPoint);
+
+        [Fact]
+        public void ACommandScriptChangesTheSetPointAtItsOffsetsAndWritesItsCsvLog()
+        {
+            string csv = Path.Combine(Path.GetTempPath(), "galnonex-script-" + Guid.NewGuid().ToString("N") + ".csv");
+            var script = new Script { Name = "steps", Loops = 1, LogName = csv };
+            script.Commands.AddRange(new[] { Command(0, "ChangeSetPoint", "2"), Command(3, "ChangeSetPoint", "6"), Command(4, "Poll_Log", "") });
+            try
+            {
+                RichTextBox output = Press(script, "Run");
+                Thread.Sleep(1500);
+                Assert.Equal(2.0, SetPoint(a), 2);
+                ShellFixture.Wait(() => Text(output).Contains("completed") ? "done" : null, 15);
+                Assert.Equal(6.0, SetPoint(a), 2);
+                Assert.Contains("command 2: ChangeSetPoint(6) on A@COM3", Text(output));
+
+                // The runner keeps its log open after the last pass (Mono then refuses to open it in-process).
+                var cat = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("cat", csv) { UseShellExecute = false, RedirectStandardOutput = true });
+                string[] lines = cat.StandardOutput.ReadToEnd().Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
+                Assert.Equal("Identifier,Pressure,Temperature,Volume,Mass,Set Point,Total,Gas,Date,Time", lines[0]);
+                Assert.StartsWith(a.Name + ",", lines[1]);
+                Assert.Equal(6.0, double.Parse(lines[1].Split(',')[5]), 2);
+            }
+            finally
+            {
+                a.ChangeSetPoint(0);
+                try { File.Delete(csv); } catch (IOException) { }
+            }
+        }
+
+        [Fact]
+        public void AScriptLoopsUntilItIsStopped()
+        {
+            var script = new Script { Name = "loops", Loops = 0, LoopWaitTime = 0.5 };
+            script.Commands.Add(Command(0, "ChangeSetPoint", "1"));
+            RichTextBox output = Press(script, "Run");
+            ShellFixture.Wait(() => Text(output).Split('\n').Count(l => l.StartsWith("Script started")) >= 3 ? "looped" : null, 15);
+            Press(script, "Stop");
+            ShellFixture.Wait(() => Text(output).Contains("Script cancelled") ? "stopped" : null, 10);
+            int started = Text(output).Split('\n').Count(l => l.StartsWith("Script started"));
+            Thread.Sleep(1500);
+            Assert.Equal(started, Text(output).Split('\n').Count(l => l.StartsWith("Script started")));
+            a.ChangeSetPoint(0);
+        }
+
+        [Fact]
+        public void ACodeScriptCallsADeviceAndWritesToOutput()
+        {
+            var script = new Script { Name = "code", EvaluationCode = "A_COM3.ChangeSetPoint(3.5);\nOutput.WriteLine('set ' + A_COM3.Name);" };
+            try
+            {
+                RichTextBox output = Press(script, "Run");
+                ShellFixture.Wait(() => Text(output).Contains("set " + a.Name) ? "written" : null, 15);
+                DeviceTests.NextPoll(a, p => Math.Abs(DeviceTests.Value(p, ParameterType.SetPoint) - 3.5) < 0.01);
+            }
+            finally { a.ChangeSetPoint(0); }
+        }
+
+        [Fact]
+        public void AuditFindsAMissingDeviceAndRepairPointsItAtItsOneReplacement()
+        {
+            var devices = new List<IDevice> { a, DeviceTests.Connect(shell, "B") };
+            var script = new Script { Name = "moved" };
+            script.Commands.AddRange(new[] { Command(0, "Tare", "", "A@COM9"), Command(1, "Tare", "", "Q@COM9"), Command(2, "Tare", "", "B@COM3") });
+
+            ScriptAuditResult audit = script.AuditScript(devices);
+            Assert.False(audit.Success);
+            Assert.Equal(new[] { "A@COM9", "Q@COM9" }, audit.FailedDevices.Select(f => f.FailedDevice));
+            Assert.Equal("A@COM3", audit.FailedDevices[0].Replacement);
+            Assert.False(audit.CanBeRepaired);
+
+            script.Commands.RemoveAt(1);
+            audit = script.AuditScript(devices);
+            Assert.True(audit.CanBeRepaired);
+            script.RepairScript(audit);
+            Assert.Equal(new[] { "A@COM3", "B@COM3" }, script.Commands.Select(c => c.TargetDeviceIdentifier));
+        }
+    }
+}
