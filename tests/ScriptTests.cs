@@ -38,9 +38,7 @@ namespace GalnoNex.Tests
                 window.State["Script"] = script;
                 window.Show(module.Workspaces["MainWorkspace"]);
                 ScriptView view = window.Items.Select(i => i.Value).OfType<ScriptView>().Single();
-                List<Control> all = new List<Control>();
-                for (var stack = new Stack<Control>(new[] { (Control)view }); stack.Count > 0;)
-                    foreach (Control c in stack.Pop().Controls) { all.Add(c); stack.Push(c); }
+                List<Control> all = ShellFixture.All(view);
                 all.OfType<Button>().Single(b => b.Text == button).PerformClick();
                 return all.OfType<RichTextBox>().Single();
             });

@@ -53,6 +53,15 @@ namespace GalnoNex.Tests
 
         public void OnUi(Action a) => OnUi(() => { a(); return 0; });
 
+        /// <summary>Every control below root.</summary>
+        public static List<Control> All(Control root)
+        {
+            List<Control> all = new List<Control>();
+            for (var stack = new Stack<Control>(new[] { root }); stack.Count > 0;)
+                foreach (Control c in stack.Pop().Controls) { all.Add(c); stack.Push(c); }
+            return all;
+        }
+
         public static T Wait<T>(Func<T> probe, int seconds) where T : class
         {
             DateTime end = DateTime.Now.AddSeconds(seconds);
