@@ -7,6 +7,7 @@ using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
 using GalnoNex.Infrastructure.Interface.Services;
+using GalnoNex.Infrastructure.Interface.ViewItems;
 using GalnoNex.Infrastructure.Shell;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.Services;
@@ -23,7 +24,7 @@ namespace GalnoNex.Tests
         public static readonly string ProgramFolder = Path.GetDirectoryName(typeof(ShellFixture).Assembly.Location);
         public const int Port = 3;
 
-        private readonly Thread ui;
+        private Thread ui;
         internal ShellApplication App { get; private set; }
         public ShellForm Shell { get; private set; }
         public WorkItem Root => App.RootWorkItem;
@@ -36,12 +37,25 @@ namespace GalnoNex.Tests
             state["PortNames"] = new Dictionary<int, string> { { Port, "COM" + Port } };
             state["License"] = new InternalLicense { Type = LicenseType.Full, Expiration = DateTime.Now.AddYears(1) };
             new FileStatePersistenceService(Path.Combine(ProgramFolder, "state")).Save(state);
+            Start();
+        }
 
+        private void Start()
+        {
             ui = new Thread(() => { App = new ShellApplication(); App.Run(); });
             ui.SetApartmentState(ApartmentState.STA);
             ui.IsBackground = true;
             ui.Start();
             Shell = Wait(() => App?.RootWorkItem?.Items.Select(i => i.Value).OfType<ShellForm>().FirstOrDefault(s => s.Visible), 90);
+        }
+
+        /// <summary>Closes the shell and starts it again, as a user restarts the program.</summary>
+        public void Restart()
+        {
+            OnUi(() => Shell.Close());
+            ui.Join(30000);
+            ViewItemFactory.Factory.Devices.Clear();
+            Start();
         }
 
         /// <summary>Runs f on the shell's thread.</summary>
