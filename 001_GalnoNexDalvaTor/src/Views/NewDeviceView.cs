@@ -64,11 +64,16 @@ namespace GalnoNex.DalvaTor
         protected override void OnLoad(EventArgs e)
         {
             _presenter.OnViewReady();
-            foreach (port_holder p in _presenter.GetPorts())
-                _port.Items.Add(p);
-            if (_port.Items.Count > 0)
-                _port.SelectedIndex = 0;
+            FillPorts(_port, _presenter);
             base.OnLoad(e);
+        }
+
+        internal static void FillPorts(ComboBox port, NewDeviceViewPresenter presenter)
+        {
+            foreach (port_holder p in presenter.GetPorts())
+                port.Items.Add(p);
+            if (port.Items.Count > 0)
+                port.SelectedIndex = 0;
         }
 
         private void AddDevice()

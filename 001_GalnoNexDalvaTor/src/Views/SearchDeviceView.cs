@@ -51,10 +51,7 @@ namespace GalnoNex.DalvaTor
         protected override void OnLoad(EventArgs e)
         {
             _presenter.OnViewReady();
-            foreach (port_holder p in _presenter.GetPorts())
-                _port.Items.Add(p);
-            if (_port.Items.Count > 0)
-                _port.SelectedIndex = 0;
+            NewDeviceView.FillPorts(_port, _presenter);
             base.OnLoad(e);
         }
 
