@@ -3,7 +3,8 @@
 set -uo pipefail
 cd "$(dirname "$0")/.."
 dotnet build GalnoNex.slnx -nologo -v q -clp:ErrorsOnly || exit 1
-cp -f ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.* bin/
+packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
+cp -f "$packages/xunit.runner.console/2.9.3/tools/net48/"xunit.* bin/
 shim=stubs/instrument/libptyshim.so
 [ -f $shim ] || cc -shared -fPIC -o $shim stubs/instrument/ptyshim.c -ldl
 export MONO_IOMAP=all MONO_MANAGED_WATCHER=1 LD_PRELOAD=$PWD/$shim
