@@ -54,21 +54,32 @@ namespace GalnoNex.Tests
             var controller = ShellTests.Controller<ModuleController>(shell);
             var window = (ListDockableWindow)shell.OnUi(() => shell.Shell.WindowManager.DockControls.Single(w => w.Text == "Data Logs"));
             ListBox list = shell.OnUi(() => window.Controls.OfType<ListBox>().Single());
+            Action<string> press = text => window.Controls.OfType<ToolStrip>().Single().Items.Cast<ToolStripItem>().Single(i => i.Text == text).PerformClick();
             foreach (TextDataLog log in new[] { TextLog("spaced", " "), TextLog("flow", ",") })
             {
                 log.AddDataSource(a, Types(ParameterType.Pressure, ParameterType.MassFlow));
                 log.AddDataSource(b, Types(ParameterType.Pressure, ParameterType.VolumetricFlow));
                 shell.OnUi(() =>
                 {
-                    NewDataLogWorkItem editor = controller.WorkItem.Items.AddNew<NewDataLogWorkItem>();
-                    editor.Items.AddNew<NewDataLogViewPresenter>().SaveLog(log, null);
+                    // New opens an empty window each time, though the last one was filled and saved.
+                    press("New");
+                    NewDataLogWorkItem editor = controller.WorkItem.Items.Get<NewDataLogWorkItem>("NewLog");
+                    NewDataLogView view = editor.Items.Select(i => i.Value).OfType<NewDataLogView>().Single();
+                    TextBox name = ShellFixture.All(view).OfType<TextBox>().Single(t => t.Name == "LogName");
+                    ListView sources = ShellFixture.All(view).OfType<ListView>().Single();
+                    Assert.Equal("", name.Text);
+                    Assert.Empty(sources.Items);
+                    name.Text = log.Name;
+                    sources.Items.Add(new ListViewItem(a.Name) { Tag = a });
+                    editor.Items.Select(i => i.Value).OfType<NewDataLogViewPresenter>().Single(p => p.View == view).SaveLog(log, view.FindForm());
+                    press("Refresh");
                     list.SelectedItem = log;
                     typeof(Control).GetMethod("OnDoubleClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(list, new object[] { EventArgs.Empty });
                 });
                 try
                 {
                     Assert.True(log.isLogging);
-                    Assert.Contains("Logging " + log.Name + "_1", shell.OnUi(() => string.Join("|", shell.Shell.MainStatusStrip.Items.Cast<ToolStripItem>().Select(i => i.Text))));
+                    Assert.Single(shell.OnUi(() => shell.Shell.MainStatusStrip.Items.Cast<ToolStripItem>().Where(i => i.Text.StartsWith("Logging " + log.Name + "_1")).ToList()));
                     Until(() => Lines(log).Count(l => l.StartsWith(a.Name)) >= 2 && Lines(log).Any(l => l.StartsWith(b.Name)), 15, "rows of both devices");
                 }
                 finally
@@ -96,14 +107,22 @@ namespace GalnoNex.Tests
             string connection = string.Format(GalnoNex.DataLoggingModule.Properties.Settings.Default.ConnectionStringMySQL, "localhost", "3306", "galnonex", "galnonex", "galnonex", "");
             var log = new DatabaseDataLog { Name = table, Type = LogType.MySQLDatabase, ConnectionString = connection, DatabaseTable = table };
             log.AddDataSource(a, Types(ParameterType.Pressure, ParameterType.MassFlow, ParameterType.SetPoint));
-            log.StartLogging();
-            Thread.Sleep(3500);
-            log.StopLogging();
             using (var db = new OdbcConnection(connection))
             {
                 db.Open();
                 try
                 {
+                    // Stopped and started again, it gets rows both times.
+                    int before = 0;
+                    foreach (int start in new[] { 1, 2 })
+                    {
+                        log.StartLogging();
+                        Thread.Sleep(3500);
+                        log.StopLogging();
+                        int now = Convert.ToInt32(new OdbcCommand("SELECT COUNT(*) FROM " + table, db).ExecuteScalar());
+                        Assert.True(now >= before + 2, start + ": " + now + " rows after " + before);
+                        before = now;
+                    }
                     var rows = new OdbcCommand("SELECT DeviceName, Pressure, MassFlow, Temperature FROM " + table, db).ExecuteReader();
                     int count = 0;
                     while (rows.Read())
@@ -122,27 +141,38 @@ namespace GalnoNex.Tests
         }
 
         [Fact]
-        public void AnAlarmStartsALogThatStopsAfterItsMinutes()
+        public void AnAlarmStartsALogThatStopsAfterItsMinutesAndTheNextAlarmAppendsToItsFile()
         {
             TextDataLog log = TextLog("alarm", ",", StartStop.OnAlarm);
+            log.NameInSeries = false;
             log.AlarmMinutes = 0.05;
             log.AddDataSource(a, Types(ParameterType.Pressure));
             MeasurementParameter pressure = a.MeasuredParameters.FindByType(ParameterType.Pressure);
+            Func<string[]> lines = () => File.ReadAllLines(Directory.GetFiles(folder, "alarm_*").Single());
+            string[] first = null;
             try
             {
                 Thread.Sleep(1500);
                 Assert.False(log.isLogging);
-                pressure.HighAlarmValue = new Alarm { value = 1 };
-                Until(() => log.isLogging, 5, "started by the alarm");
-                pressure.HighAlarmValue = null;
-                Until(() => !log.isLogging, 10, "stopped after its minutes");
+                foreach (int start in new[] { 1, 2 })
+                {
+                    pressure.HighAlarmValue = new Alarm { value = 1 };
+                    Until(() => log.isLogging, 5, "started by the alarm");
+                    pressure.HighAlarmValue = null;
+                    Until(() => !log.isLogging, 10, "stopped after its minutes");
+                    first = first ?? lines();
+                }
             }
             finally
             {
                 pressure.HighAlarmValue = null;
                 log.Dispose();
             }
-            Assert.True(Lines(log).Length >= 2);
+            Assert.True(first.Length >= 2);
+            string[] both = lines();
+            Assert.Equal(first, both.Take(first.Length));
+            Assert.Equal(2, both.Count(l => l.StartsWith("Identifier")));
+            Assert.True(both.Length > first.Length + 1);
         }
 
         [Fact]
@@ -178,6 +208,7 @@ namespace GalnoNex.Tests
             try
             {
                 Until(() => File.Exists(Path.Combine(folder, "size_2.csv")), 20, "a second file by size");
+                Until(() => File.Exists(Path.Combine(folder, "size_3.csv")), 20, "a third file by size");
                 Until(() => File.Exists(Path.Combine(folder, "minutes_2.csv")), 20, "a second file by minutes");
                 Assert.True(new FileInfo(Path.Combine(folder, "size_1.csv")).Length >= 300);
             }

@@ -103,7 +103,6 @@ namespace GalnoNex.Infrastructure.Shell.CustomWorkspaces
                 return;
 
             windows.Remove(smartPart);
-            form.Controls.Remove(smartPart);
             form.Close();
             form.Dispose();
         }

@@ -358,6 +358,10 @@ namespace GalnoNex.DataLoggingModule
                 tw.Close();
             }
 
+            foreach (LogDataHolder hold in _holders)
+            {
+                hold.Bind();
+            }
 
 
             if (this.StartedLogging != null)
@@ -388,13 +392,14 @@ namespace GalnoNex.DataLoggingModule
             catch { }
         }
         /// <summary>
-        /// Re-binds every holder, with its alarm in Event mode, and restarts the schedule timer in
+        /// Subscribes to and re-binds every holder, with its alarm in Event mode, and restarts the schedule timer in
         /// Schedule mode, undoing the unbinding done by StopLogging and Dispose.
         /// </summary>
         public void Wire()
         {
             foreach (LogDataHolder hold in _holders)
             {
+                hold.ValidPoll += new EventHandler<DataEventArgs<string>>(hold_ValidPoll);
                 hold.Bind();
                 if (startStop == StartStop.Event)
                 {
@@ -457,7 +462,7 @@ namespace GalnoNex.DataLoggingModule
 
 
         ParameterTypeList _internalParams;
-        List<LogDataHolder> _holders;
+        public List<LogDataHolder> _holders;
         /// <summary>
         /// Filled by StartLogging from FieldMap.xml and indexed in hold_ValidPoll by position in
         /// the poll string.

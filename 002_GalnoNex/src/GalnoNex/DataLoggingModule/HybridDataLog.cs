@@ -113,7 +113,7 @@ namespace GalnoNex.DataLoggingModule
 
         ParameterTypeList _internalParams;
 
-        List<LogDataHolder> _holders;
+        public List<LogDataHolder> _holders;
 
         [NonSerialized()]
         OleDbConnection _databaseConnection;
@@ -281,6 +281,7 @@ namespace GalnoNex.DataLoggingModule
         {
             foreach (LogDataHolder hold in _holders)
             {
+                hold.ValidPoll += new EventHandler<DataEventArgs<string>>(hold_ValidPoll);
                 hold.Bind();
 
                 if (startStop == StartStop.StartOnAlarm)

@@ -60,7 +60,7 @@ namespace GalnoNex.DataLoggingModule
                     XmlSerializer xml = new XmlSerializer(typeof(List<TextDataLog>));
                     List<TextDataLog> wcache_items;
                     using (FileStream fs = new FileStream(Application.StartupPath + @"\state\text_data_logs.xml", FileMode.Open))
-                        wcache_items = (List<TextDataLog>)xml.Deserialize(fs);
+                        wcache_items = (List<TextDataLog>)xml.Deserialize(new System.Xml.XmlTextReader(fs) { WhitespaceHandling = System.Xml.WhitespaceHandling.All });
                     foreach (TextDataLog wcache_item in wcache_items) dataLogs.Add(wcache_item);
                 }
             }
@@ -270,6 +270,8 @@ namespace GalnoNex.DataLoggingModule
                 {
                     System.Diagnostics.Trace.WriteLine("Registering log " + log.Name);
                     RegisterListItem(log, d);
+                    log.StartedLogging -= new EventHandler<DataEventArgs<string>>(t_StartedLogging);
+                    log.StoppedLogging -= new EventHandler<DataEventArgs<string>>(t_StoppedLogging);
                     log.StartedLogging += new EventHandler<DataEventArgs<string>>(t_StartedLogging);
                     log.StoppedLogging += new EventHandler<DataEventArgs<string>>(t_StoppedLogging);
                 }

@@ -53,7 +53,10 @@ namespace GalnoNex.DataLoggingModule
         {
             IDataLog editTarget = (IDataLog)this.WorkItem.State["TargetLog"];
             if (editTarget != null)
+            {
+                editTarget.StopLogging();
                 ((List<IDataLog>)this.WorkItem.Parent.State["DataLogs"]).Remove(editTarget);
+            }
             if (this.WorkItem.State["DataLogs"] == null)
                 this.WorkItem.State["DataLogs"] = new List<IDataLog>();
             if (d.Type == LogType.TextFile || d.Type == LogType.CommaSeparatedValueFile)

@@ -317,7 +317,7 @@ namespace GalnoNex.DataLoggingModule
             else
                 _workingFile = new FileInfo(fi.Directory + @"\" + _name + "_" + DateTime.Now.ToString("yyyy_MM_dd-HH_mm_ss") + fi.Extension);
 
-            fs = new FileStream(_workingFile.FullName, FileMode.OpenOrCreate);
+            fs = new FileStream(_workingFile.FullName, FileMode.Append);
             _fileWriter = new StreamWriter(fs);
             if (_splitType == Infrastructure.Interface.SplitType.Minutes)
                 _nextSplit = DateTime.Now.AddMinutes(_splitMinutes);
@@ -365,7 +365,9 @@ namespace GalnoNex.DataLoggingModule
             if (_workingFile.Length >= split_bytes)
             {
                 SplitFile();
+                watch.EnableRaisingEvents = false;
                 watch.Filter = _workingFile.Name;
+                watch.EnableRaisingEvents = true;
             }
         }
 
@@ -397,7 +399,7 @@ namespace GalnoNex.DataLoggingModule
                 SplitFile();
             else
             {
-                fs = new FileStream(_workingFile.FullName, FileMode.OpenOrCreate);
+                fs = new FileStream(_workingFile.FullName, FileMode.Append);
                 _fileWriter = new StreamWriter(fs);
             }
             if (_splitType == Infrastructure.Interface.SplitType.Bytes)
