@@ -82,20 +82,26 @@ namespace GalnoNex.Tests
             Assert.Equal("L", info.ModelType);
         }
 
+        /// <summary>Opens the device's window, as a double-click in the Devices list does.</summary>
+        private DeviceViewPresenter OpenWindow(DalvaTor.DalvaTor device)
+        {
+            var module = shell.Root.WorkItems.Select(w => w.Value).OfType<ControlledWorkItem<ModuleController>>().Single();
+            return shell.OnUi(() =>
+            {
+                if (!ViewItemFactory.Factory.Devices.Any(d => d.InternalDevice == device))
+                    ViewItemFactory.Factory.Devices.Add(new DeviceWrapper { InternalDevice = device });
+                DeviceViewWorkItem window = module.Items.Get<DeviceViewWorkItem>(device.WorkItemIdentifier) ?? module.Items.AddNew<DeviceViewWorkItem>(device.WorkItemIdentifier);
+                window.Show(module.Workspaces["MainWorkspace"], device.WorkItemIdentifier);
+                return window.Items.Select(i => i.Value).OfType<DeviceViewPresenter>().Single(p => !((System.Windows.Forms.Control)p.View).IsDisposed);
+            });
+        }
+
         [Fact]
         public void APollReachesTheDeviceWindowsPresenter()
         {
             DalvaTor.DalvaTor a = Connect(shell, "A");
-            var module = shell.Root.WorkItems.Select(w => w.Value).OfType<ControlledWorkItem<ModuleController>>().Single();
             var polled = new ManualResetEventSlim();
-            DeviceViewPresenter presenter = shell.OnUi(() =>
-            {
-                if (!ViewItemFactory.Factory.Devices.Any(d => d.InternalDevice == a))
-                    ViewItemFactory.Factory.Devices.Add(new DeviceWrapper { InternalDevice = a });
-                DeviceViewWorkItem window = module.Items.Get<DeviceViewWorkItem>(a.WorkItemIdentifier) ?? module.Items.AddNew<DeviceViewWorkItem>(a.WorkItemIdentifier);
-                window.Show(module.Workspaces["MainWorkspace"], a.WorkItemIdentifier);
-                return window.Items.Select(i => i.Value).OfType<DeviceViewPresenter>().Single();
-            });
+            DeviceViewPresenter presenter = OpenWindow(a);
             presenter.OnPollCompleted += (o, e) => { if (e.Data.FindByType(ParameterType.Mass) != null) polled.Set(); };
             Assert.True(polled.Wait(10000));
             shell.OnUi(() => presenter.DoCloseView());
@@ -122,9 +128,11 @@ namespace GalnoNex.Tests
         }
 
         [Fact]
-        public void AnAlarmLimitCrossedRaisesTheDevicesAlarm()
+        public void AnAlarmLimitCrossedRaisesTheDevicesAlarmAndTheWindowShowsALowOnesColourWhilePollsGoOn()
         {
             DalvaTor.DalvaTor a = Connect(shell, "A");
+            DeviceViewPresenter window = OpenWindow(a);
+            System.Windows.Forms.Label reading = shell.OnUi(() => ShellFixture.All((System.Windows.Forms.Control)window.View).OfType<System.Windows.Forms.Label>().Single(l => l.Name == "PressureData"));
             MeasurementParameter pressure = a.MeasuredParameters.FindByType(ParameterType.Pressure);
             var raised = new ManualResetEventSlim();
             EventHandler<DataEventArgs<MeasurementParameter>> handler = (o, e) => { if (e.Data.Type == ParameterType.Pressure) raised.Set(); };
@@ -136,11 +144,20 @@ namespace GalnoNex.Tests
                 pressure.HighAlarmValue = new Alarm { value = 1 };
                 Assert.True(raised.Wait(5000));
                 Assert.Equal(AlarmType.High, pressure.AlarmType);
+
+                pressure.HighAlarmValue = null;
+                raised.Reset();
+                pressure.LowAlarmValue = new Alarm { value = 1000, color = System.Drawing.Color.Blue };
+                Assert.True(raised.Wait(5000));
+                Assert.Equal(AlarmType.Low, pressure.AlarmType);
+                ShellFixture.Wait(() => shell.OnUi(() => reading.ForeColor) == System.Drawing.Color.Blue ? "low colour" : null, 5);
+                NextPoll(a, p => true);
             }
             finally
             {
                 a.Alarm -= handler;
-                pressure.HighAlarmValue = null;
+                pressure.HighAlarmValue = pressure.LowAlarmValue = null;
+                shell.OnUi(() => window.DoCloseView());
             }
         }
 

@@ -50,17 +50,17 @@ namespace GalnoNex.Tests
             DeviceTests.Value(DeviceTests.NextPoll(device, p => true), ParameterType.SetPoint);
 
         [Fact]
-        public void ACommandScriptChangesTheSetPointAtItsOffsetsAndWritesItsCsvLog()
+        public void ACommandScriptChangesTheSetPointAtItsOffsetsAndWritesItsCsvLogOnEveryPass()
         {
             string csv = Path.Combine(Path.GetTempPath(), "galnonex-script-" + Guid.NewGuid().ToString("N") + ".csv");
-            var script = new Script { Name = "steps", Loops = 1, LogName = csv };
+            var script = new Script { Name = "steps", Loops = 2, LogName = csv };
             script.Commands.AddRange(new[] { Command(0, "ChangeSetPoint", "2"), Command(3, "ChangeSetPoint", "6"), Command(4, "Poll_Log", "") });
             try
             {
                 RichTextBox output = Press(script, "Run");
                 Thread.Sleep(1500);
                 Assert.Equal(2.0, SetPoint(a), 2);
-                ShellFixture.Wait(() => Text(output).Contains("completed") ? "done" : null, 15);
+                ShellFixture.Wait(() => Text(output).Split('\n').Count(l => l.StartsWith("Script completed")) == 2 ? "done" : null, 25);
                 Assert.Equal(6.0, SetPoint(a), 2);
                 Assert.Contains("command 2: ChangeSetPoint(6) on A@COM3", Text(output));
 
@@ -68,8 +68,12 @@ namespace GalnoNex.Tests
                 var cat = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("cat", csv) { UseShellExecute = false, RedirectStandardOutput = true });
                 string[] lines = cat.StandardOutput.ReadToEnd().Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
                 Assert.Equal("Identifier,Pressure,Temperature,Volume,Mass,Set Point,Total,Gas,Date,Time", lines[0]);
-                Assert.StartsWith(a.Name + ",", lines[1]);
-                Assert.Equal(6.0, double.Parse(lines[1].Split(',')[5]), 2);
+                Assert.Equal(3, lines.Length);
+                foreach (string row in lines.Skip(1))
+                {
+                    Assert.StartsWith(a.Name + ",", row);
+                    Assert.Equal(6.0, double.Parse(row.Split(',')[5]), 2);
+                }
             }
             finally
             {
@@ -94,14 +98,20 @@ namespace GalnoNex.Tests
         }
 
         [Fact]
-        public void ACodeScriptCallsADeviceAndWritesToOutput()
+        public void ACodeScriptCallsADeviceAndWritesToOutputAndRunsAgainAfterAStop()
         {
-            var script = new Script { Name = "code", EvaluationCode = "A_COM3.ChangeSetPoint(3.5);\nOutput.WriteLine('set ' + A_COM3.Name);" };
+            var script = new Script { Name = "code", EvaluationCode = "A_COM3.ChangeSetPoint(3.5);\nOutput.WriteLine('set ' + A_COM3.Name);\nvar n = 0;\nwhile (!Info.Cancel) { n++; if (n == 3) Output.WriteLine('looping'); Wait(100); }" };
+            Func<RichTextBox, int> looping = output => Text(output).Split('\n').Count(l => l.StartsWith("looping"));
             try
             {
                 RichTextBox output = Press(script, "Run");
                 ShellFixture.Wait(() => Text(output).Contains("set " + a.Name) ? "written" : null, 15);
                 DeviceTests.NextPoll(a, p => Math.Abs(DeviceTests.Value(p, ParameterType.SetPoint) - 3.5) < 0.01);
+                ShellFixture.Wait(() => looping(output) == 1 ? "looping" : null, 10);
+                Press(script, "Stop");
+                Press(script, "Run");
+                ShellFixture.Wait(() => looping(output) == 2 ? "looping again" : null, 10);
+                Press(script, "Stop");
             }
             finally { a.ChangeSetPoint(0); }
         }

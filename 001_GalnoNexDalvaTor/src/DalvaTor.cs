@@ -236,7 +236,8 @@ namespace GalnoNex.DalvaTor
 
                 if (!File.Exists(defaults_path + registers.FindByLocation(76).value + ".xml"))
                 {
-                    _defaultRegisters = registers;
+                    _defaultRegisters = new DeviceRegisterList();
+                    _defaultRegisters.AddRange(registers);
                     using (TextWriter textWriter1 = new StreamWriter(defaults_path + registers.FindByLocation(76).value + ".xml"))
                         serializer1.Serialize(textWriter1, _defaultRegisters);
                 }

@@ -386,16 +386,16 @@ namespace GalnoNex.Infrastructure.Shell
                 StreamWriter writer = new StreamWriter(File.Open(Application.StartupPath + @"\logs\error.log", FileMode.Append));
 
                 writer.WriteLine("Error at " + DateTime.Now.ToString("G") + "(Version : " + Application.ProductVersion + " )");
-                writer.WriteLine("Source: " + ex.Source.ToString(ci));
-                writer.WriteLine("Stack Trace: " + ex.StackTrace.ToString(ci));
+                writer.WriteLine("Source: " + ex.Source);
+                writer.WriteLine("Stack Trace: " + ex.StackTrace);
                 writer.WriteLine("Message: " + ex.Message.ToString(ci));
                 writer.WriteLine("Exception Type: " + ex.GetType().ToString());
 
                 if (ex.InnerException != null)
                 {
                     writer.WriteLine("*** Inner Exception ***");
-                    writer.WriteLine("Source: " + ex.InnerException.Source.ToString(ci));
-                    writer.WriteLine("Stack Trace: " + ex.InnerException.StackTrace.ToString(ci));
+                    writer.WriteLine("Source: " + ex.InnerException.Source);
+                    writer.WriteLine("Stack Trace: " + ex.InnerException.StackTrace);
                     writer.WriteLine("Message: " + ex.InnerException.Message.ToString(ci));
                     writer.WriteLine("*** End Inner Exception ***");
                 }

@@ -87,7 +87,7 @@ namespace GalnoNex.ScriptingModule
         {
             if (t.Checked) d.Close();
             else d.Open();
-            t.Checked = !t.Checked;
+            t.Checked = d.IsOpen;
         }
 
         private void d_Closing(object sender, TD.SandDock.DockControlClosingEventArgs e)

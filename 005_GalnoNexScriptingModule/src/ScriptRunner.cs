@@ -314,12 +314,12 @@ namespace GalnoNex.ScriptingModule
                                 }
                             }
                         }
-                        // The log writer is closed and cleared between passes; Poll_Log writes
-                        // only while a writer is open.
+                        // The log writer is closed between passes and opened again to append,
+                        // so every pass's Poll_Log rows are written.
                         if (FileWriter != null)
                         {
                             FileWriter.Close();
-                            FileWriter = null;
+                            FileWriter = new StreamWriter(logFileName, true);
                         }
                         Thread.Sleep((int)10);
                     }

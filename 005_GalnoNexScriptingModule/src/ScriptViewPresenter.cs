@@ -110,6 +110,7 @@ namespace GalnoNex.ScriptingModule
                     holder.commands = toLoad + toRun;
                     //end
                     holder.exiting = false;
+                    Info.Cancel = false;
 
                     t.Start();
                 }

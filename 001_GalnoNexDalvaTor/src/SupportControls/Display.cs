@@ -98,9 +98,11 @@ namespace GalnoNex.DalvaTor.SupportControls
             catch { }
             Application.DoEvents();
             BackgroundImage = Properties.Resources.display_alarm;
-            System.Drawing.Color c = e.Data.HighAlarmValue.color;
+            System.Drawing.Color c;
             if (e.Data.AlarmType == AlarmType.Low)
                 c = e.Data.LowAlarmValue.color;
+            else
+                c = e.Data.HighAlarmValue.color;
 
             switch (e.Data.Type)
             {
