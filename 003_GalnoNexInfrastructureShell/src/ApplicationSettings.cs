@@ -9,16 +9,6 @@ namespace GalnoNex.Infrastructure.Shell
 
     public bool ViewTrace;
 
-    public static void SaveToFile()
-    {
-      System.Xml.Serialization.XmlSerializer _ser = new System.Xml.Serialization.XmlSerializer(typeof(ApplicationSettings));
-      string filename = System.Windows.Forms.Application.StartupPath + "\\state\\application_settings.xml";
-      using (System.IO.StreamWriter writer = new System.IO.StreamWriter(filename, false))
-      {
-        _ser.Serialize(writer, (object)ApplicationSettings.StaticSettings);
-      }
-    }
-
     public static void LoadFromFile()
     {
       System.Xml.Serialization.XmlSerializer _ser = new System.Xml.Serialization.XmlSerializer(typeof(ApplicationSettings));

@@ -1,10 +1,7 @@
 using System;
-using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
 using Microsoft.Practices.CompositeUI;
-using Microsoft.Practices.CompositeUI.EventBroker;
-using Microsoft.Practices.CompositeUI.Utility;
 using TD.SandDock;
 using GalnoNex.Infrastructure.Shell.CustomWorkspaces;
 
@@ -29,11 +26,9 @@ namespace GalnoNex.Infrastructure.Shell
             StartPosition = FormStartPosition.CenterScreen;
 
             MenuStrip menu = new MenuStrip();
-            ToolStripMenuItem fileMenu = new ToolStripMenuItem("&File");
-            fileMenu.DropDownItems.Add("E&xit", null, delegate { Close(); });
             ViewMenu = new ToolStripMenuItem("&View");
             MacroMenu = new ToolStripMenuItem("&Macro");
-            menu.Items.AddRange(new ToolStripItem[] { fileMenu, ViewMenu, MacroMenu });
+            menu.Items.AddRange(new ToolStripItem[] { ViewMenu, MacroMenu });
 
             MainStatusStrip = new StatusStrip();
 
@@ -69,15 +64,6 @@ namespace GalnoNex.Infrastructure.Shell
                     if (c is MdiClient)
                         c.BringToFront();
             }
-        }
-
-        /// <summary>
-        /// The docking stand-in keeps no saved layout: the list windows stay open and docked.
-        /// </summary>
-        [EventSubscription("LoadLayout", Thread = ThreadOption.UserInterface)]
-        public void OnLoadLayout(object sender, DataEventArgs<string> e)
-        {
-            Trace.WriteLine("Layout: " + WindowManager.DockControls.Count + " docked windows kept.");
         }
     }
 }

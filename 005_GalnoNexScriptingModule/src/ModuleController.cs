@@ -20,9 +20,6 @@ namespace GalnoNex.ScriptingModule
         private ListDockableWindow d;
         private ToolStripMenuItem t;
 
-        [EventPublication("LoadLayout", PublicationScope.Global)]
-        public event EventHandler<DataEventArgs<string>> LoadLayout;
-
         private List<Script> Scripts
         {
             get
@@ -57,7 +54,6 @@ namespace GalnoNex.ScriptingModule
             d.Closing += new TD.SandDock.DockControlClosingEventHandler(d_Closing);
             t = AddViewMenuItem("Scripts", CheckState.Checked);
             t.Click += new EventHandler(t_Click);
-            if (LoadLayout != null) LoadLayout(this, new DataEventArgs<string>(""));
             if (!d.IsDocked && !d.IsFloating) t.CheckState = CheckState.Unchecked;
             RegisterScripts();
         }

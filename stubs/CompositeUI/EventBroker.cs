@@ -1,26 +1,23 @@
 // Stand-in for the Composite UI Application Block (Microsoft.Practices.CompositeUI.EventBroker): topic-based event broker.
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
-using System.Threading;
 using System.Windows.Forms;
 
 namespace Microsoft.Practices.CompositeUI.EventBroker
 {
-    public enum PublicationScope { Global, WorkItem, Descendants }
+    public enum PublicationScope { Global }
 
-    public enum ThreadOption { Publisher, Background, UserInterface }
+    public enum ThreadOption { Publisher, UserInterface }
 
     /// <summary>Publishes the marked event (EventHandler&lt;T&gt;) on a topic.</summary>
     [AttributeUsage(AttributeTargets.Event, AllowMultiple = true)]
     public sealed class EventPublicationAttribute : Attribute
     {
         public EventPublicationAttribute(string topic) : this(topic, PublicationScope.Global) { }
-        public EventPublicationAttribute(string topic, PublicationScope scope) { Topic = topic; Scope = scope; }
+        public EventPublicationAttribute(string topic, PublicationScope scope) { Topic = topic; }
         internal string Topic { get; private set; }
-        internal PublicationScope Scope { get; private set; }
     }
 
     /// <summary>Subscribes the marked method (object sender, TEventArgs e) to a topic.</summary>
@@ -64,7 +61,7 @@ namespace Microsoft.Practices.CompositeUI.EventBroker
         internal class Publication
         {
             public EventBrokerRegistry Registry; public object Publisher; public EventInfo Event; public Delegate Handler;
-            public string Topic; public PublicationScope Scope; public WorkItem WorkItem;
+            public string Topic; public WorkItem WorkItem;
 
             public void Fire(object sender, EventArgs e) { Registry.Fire(this, sender, e); }
         }
@@ -87,7 +84,7 @@ namespace Microsoft.Practices.CompositeUI.EventBroker
             {
                 foreach (EventPublicationAttribute a in ev.GetCustomAttributes(typeof(EventPublicationAttribute), true))
                 {
-                    Publication p = new Publication { Registry = this, Publisher = obj, Event = ev, Topic = a.Topic, Scope = a.Scope, WorkItem = workItem };
+                    Publication p = new Publication { Registry = this, Publisher = obj, Event = ev, Topic = a.Topic, WorkItem = workItem };
                     try { p.Handler = Delegate.CreateDelegate(ev.EventHandlerType, p, FireMethod); }
                     catch (ArgumentException) { throw new ArgumentException("Event " + type.Name + "." + ev.Name + " must be an EventHandler<T> to be published."); }
                     ev.GetAddMethod(true).Invoke(obj, new object[] { p.Handler });
@@ -151,10 +148,7 @@ namespace Microsoft.Practices.CompositeUI.EventBroker
             {
                 foreach (Subscription s in subscriptions)
                 {
-                    if (s.Topic != pub.Topic) continue;
-                    if (pub.Scope == PublicationScope.WorkItem && s.WorkItem != pub.WorkItem) continue;
-                    if (pub.Scope == PublicationScope.Descendants && (s.WorkItem == null || !s.WorkItem.IsWithin(pub.WorkItem))) continue;
-                    targets.Add(s);
+                    if (s.Topic == pub.Topic) targets.Add(s);
                 }
             }
             List<Exception> errors = new List<Exception>();
@@ -166,14 +160,9 @@ namespace Microsoft.Practices.CompositeUI.EventBroker
                 Action call = delegate
                 {
                     try { sub.Method.Invoke(sub.Subscriber, new object[] { sender, e }); }
-                    catch (TargetInvocationException ex)
-                    {
-                        if (sub.Thread != ThreadOption.Background) lock (errors) errors.Add(ex.InnerException);
-                        else Trace.WriteLine("Subscriber " + sub.Method.Name + " of topic " + sub.Topic + " failed: " + ex.InnerException);
-                    }
+                    catch (TargetInvocationException ex) { lock (errors) errors.Add(ex.InnerException); }
                 };
-                if (s.Thread == ThreadOption.Background) ThreadPool.QueueUserWorkItem(delegate { call(); });
-                else if (s.Thread == ThreadOption.UserInterface) UIThread.Run(call);
+                if (s.Thread == ThreadOption.UserInterface) UIThread.Run(call);
                 else call();
             }
             if (errors.Count > 0) ExceptionDispatchInfo.Capture(errors[0]).Throw();

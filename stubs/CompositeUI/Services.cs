@@ -20,8 +20,6 @@ namespace Microsoft.Practices.CompositeUI.Services
     {
         private readonly string basePath;
 
-        public FileStatePersistenceService() : this(AppDomain.CurrentDomain.BaseDirectory) { }
-
         public FileStatePersistenceService(string basePath) { this.basePath = basePath; }
 
         private string FileFor(string id)

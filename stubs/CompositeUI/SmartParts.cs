@@ -12,9 +12,7 @@ namespace Microsoft.Practices.CompositeUI.SmartParts
         void Show(object smartPart, ISmartPartInfo smartPartInfo);
         void Close(object smartPart);
         void Activate(object smartPart);
-        void Hide(object smartPart);
         ReadOnlyCollection<object> SmartParts { get; }
-        object ActiveSmartPart { get; }
         event EventHandler<WorkspaceCancelEventArgs> SmartPartClosing;
     }
 
@@ -49,12 +47,10 @@ namespace Microsoft.Practices.CompositeUI.SmartParts
     public abstract class Workspace<TSmartPart, TSmartPartInfo> : IWorkspace where TSmartPartInfo : ISmartPartInfo, new()
     {
         private readonly List<object> smartParts = new List<object>();
-        private object activeSmartPart;
 
         public event EventHandler<WorkspaceCancelEventArgs> SmartPartClosing;
 
         public ReadOnlyCollection<object> SmartParts { get { return new List<object>(smartParts).AsReadOnly(); } }
-        public object ActiveSmartPart { get { return activeSmartPart; } }
 
         public void Show(object smartPart)
         {
@@ -75,12 +71,10 @@ namespace Microsoft.Practices.CompositeUI.SmartParts
                 if (smartPartInfo != null) { info.Title = smartPartInfo.Title; info.Description = smartPartInfo.Description; }
             }
             smartParts.Add(smartPart);
-            activeSmartPart = smartPart;
             try { OnShow(part, info); }
             catch
             {
                 smartParts.Remove(smartPart);
-                if (activeSmartPart == smartPart) activeSmartPart = null;
                 throw;
             }
         }
@@ -89,7 +83,6 @@ namespace Microsoft.Practices.CompositeUI.SmartParts
         {
             TSmartPart part = Check(smartPart);
             if (!smartParts.Remove(smartPart)) return;
-            if (activeSmartPart == smartPart) activeSmartPart = smartParts.Count > 0 ? smartParts[smartParts.Count - 1] : null;
             OnClose(part);
         }
 
@@ -97,16 +90,7 @@ namespace Microsoft.Practices.CompositeUI.SmartParts
         {
             TSmartPart part = Check(smartPart);
             if (!smartParts.Contains(smartPart)) return;
-            activeSmartPart = smartPart;
             OnActivate(part);
-        }
-
-        public void Hide(object smartPart)
-        {
-            TSmartPart part = Check(smartPart);
-            if (!smartParts.Contains(smartPart)) return;
-            if (activeSmartPart == smartPart) activeSmartPart = null;
-            OnHide(part);
         }
 
         private static TSmartPart Check(object smartPart)
@@ -124,6 +108,5 @@ namespace Microsoft.Practices.CompositeUI.SmartParts
         protected abstract void OnShow(TSmartPart smartPart, TSmartPartInfo smartPartInfo);
         protected abstract void OnClose(TSmartPart smartPart);
         protected abstract void OnActivate(TSmartPart smartPart);
-        protected abstract void OnHide(TSmartPart smartPart);
     }
 }

@@ -43,7 +43,6 @@ namespace Microsoft.Practices.CompositeUI
 
         public bool Contains(string name) { return sites.ContainsKey(name); }
 
-        public void UnregisterSite(string name) { sites.Remove(name); }
     }
 
     /// <summary>One site: adds elements through its adapter and remembers them.</summary>

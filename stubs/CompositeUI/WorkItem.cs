@@ -61,12 +61,6 @@ namespace Microsoft.Practices.CompositeUI
 
         internal void Detach() { parent = null; }
 
-        internal bool IsWithin(WorkItem ancestor)
-        {
-            for (WorkItem w = this; w != null; w = w.parent) if (w == ancestor) return true;
-            return false;
-        }
-
         internal void CallOnBuiltUp(string id) { OnBuiltUp(id); }
 
         protected virtual void OnBuiltUp(string id) { }
@@ -161,34 +155,31 @@ namespace Microsoft.Practices.CompositeUI
     public class State
     {
         private readonly Dictionary<string, object> values = new Dictionary<string, object>();
-        [NonSerialized] private bool hasChanges;
 
         public State() { }
         public State(string id) { ID = id; }
 
         public string ID { get; set; }
-        public bool HasChanges { get { return hasChanges; } }
         public ICollection<string> Keys { get { return new List<string>(values.Keys); } }
 
         public object this[string key]
         {
             get { object v; return key != null && values.TryGetValue(key, out v) ? v : null; }
-            set { values[key] = value; hasChanges = true; }
+            set { values[key] = value; }
         }
 
         public void Remove(string key)
         {
-            if (values.Remove(key)) hasChanges = true;
+            values.Remove(key);
         }
 
-        public void AcceptChanges() { hasChanges = false; }
+        public void AcceptChanges() { }
 
         internal void ReplaceWith(State other, string id)
         {
             values.Clear();
             if (other != null) foreach (KeyValuePair<string, object> pair in other.values) values[pair.Key] = pair.Value;
             ID = id;
-            hasChanges = false;
         }
     }
 

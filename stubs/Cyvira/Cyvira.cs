@@ -26,11 +26,6 @@ namespace Cyvira.Infrastructure.Exceptions
     {
         public static ExceptionViewer GlobalExceptionViewer { get; } = new ExceptionViewer();
 
-        public void Show(Exception exception)
-        {
-            Show("An error occurred.", exception);
-        }
-
         public void Show(string message, Exception exception)
         {
             Trace.WriteLine(message + " " + exception);

@@ -1,6 +1,6 @@
 // Stand-in for the SandDock docking library (TD.SandDock): dockable windows hosted as tab pages in a panel of the shell.
 // Only the members the program calls: DockControl/DockableWindow (Guid, TabImage, Manager, IsOpen, IsDocked, IsFloating,
-// Open, Close, Closing, Closed), DockControlClosingEventHandler/Args and SandDockManager (AddWindow, DockHost, DockControls).
+// Open, Close, Closing, Closed), DockControlClosingEventHandler/Args and SandDockManager (AddWindow, DockControls).
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -70,7 +70,7 @@ namespace TD.SandDock
             dockHost.Controls.Add(_tabs);
         }
 
-        public Control DockHost { get; }
+        private Control DockHost { get; }
 
         public IList<DockControl> DockControls => _windows.AsReadOnly();
 

@@ -118,13 +118,5 @@ namespace GalnoNex.Infrastructure.Shell.CustomWorkspaces
                 form.Activate();
             }
         }
-
-        protected override void OnHide(Control smartPart)
-        {
-            Form form;
-
-            if (windows.TryGetValue(smartPart, out form))
-                form.Hide();
-        }
     }
 }

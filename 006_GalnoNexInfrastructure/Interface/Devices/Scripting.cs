@@ -15,6 +15,7 @@ namespace GalnoNex.Infrastructure.Interface
     [AttributeUsage(AttributeTargets.Method)]
     public class ScriptableMethodAttribute : Attribute
     {
+        /// <summary>For the XmlSerializer that saves the scripts' commands (ScriptCommand.MethodAttribute).</summary>
         public ScriptableMethodAttribute() { }
 
         public ScriptableMethodAttribute(string name, string descriptionFormat)

@@ -3,8 +3,6 @@ namespace GalnoNex.Infrastructure.Interface
     /// <summary>What UpdateStatus does with a status label.</summary>
     public enum StatusMode
     {
-        Start,
-        Progress,
         Complete,
         StopProgressBar
     }

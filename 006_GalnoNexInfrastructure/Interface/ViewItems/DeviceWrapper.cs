@@ -54,8 +54,6 @@ namespace GalnoNex.Infrastructure.Interface.ViewItems
             }
         }
 
-        public bool IsOnline { get { return _device != null; } }
-
         public string Name
         {
             get
