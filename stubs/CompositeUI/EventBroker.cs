@@ -160,7 +160,7 @@ namespace Microsoft.Practices.CompositeUI.EventBroker
                 Action call = delegate
                 {
                     try { sub.Method.Invoke(sub.Subscriber, new object[] { sender, e }); }
-                    catch (TargetInvocationException ex) { lock (errors) errors.Add(ex.InnerException); }
+                    catch (TargetInvocationException ex) { errors.Add(ex.InnerException); }
                 };
                 if (s.Thread == ThreadOption.UserInterface) UIThread.Run(call);
                 else call();
