@@ -132,8 +132,10 @@ namespace GalnoNex.Tests
         {
             DalvaTor.DalvaTor a = Connect(shell, "A");
             DeviceViewPresenter window = OpenWindow(a);
-            System.Windows.Forms.Label reading = shell.OnUi(() => ShellFixture.All((System.Windows.Forms.Control)window.View).OfType<System.Windows.Forms.Label>().Single(l => l.Name == "PressureData"));
+            Func<string, System.Windows.Forms.Label> label = name => shell.OnUi(() => ShellFixture.All((System.Windows.Forms.Control)window.View).OfType<System.Windows.Forms.Label>().Single(l => l.Name == name));
+            System.Windows.Forms.Label reading = label("PressureData"), temperatureReading = label("TemperatureData");
             MeasurementParameter pressure = a.MeasuredParameters.FindByType(ParameterType.Pressure);
+            MeasurementParameter temperature = a.MeasuredParameters.FindByType(ParameterType.Temperature);
             var raised = new ManualResetEventSlim();
             EventHandler<DataEventArgs<MeasurementParameter>> handler = (o, e) => { if (e.Data.Type == ParameterType.Pressure) raised.Set(); };
             a.Alarm += handler;
@@ -152,13 +154,33 @@ namespace GalnoNex.Tests
                 Assert.Equal(AlarmType.Low, pressure.AlarmType);
                 ShellFixture.Wait(() => shell.OnUi(() => reading.ForeColor) == System.Drawing.Color.Blue ? "low colour" : null, 5);
                 NextPoll(a, p => true);
+
+                // A second parameter's alarm colours its own reading; a click on the display clears both.
+                temperature.LowAlarmValue = new Alarm { value = 1000, color = System.Drawing.Color.Red };
+                ShellFixture.Wait(() => shell.OnUi(() => temperatureReading.ForeColor) == System.Drawing.Color.Red ? "second colour" : null, 5);
+                pressure.LowAlarmValue = temperature.LowAlarmValue = null;
+                NextPoll(a, p => true);
+                NextPoll(a, p => true);
+                shell.OnUi(() => typeof(System.Windows.Forms.Control).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(reading, new object[] { EventArgs.Empty }));
+                Assert.Equal(System.Drawing.Color.Black, shell.OnUi(() => reading.ForeColor));
+                Assert.Equal(System.Drawing.Color.Black, shell.OnUi(() => temperatureReading.ForeColor));
             }
             finally
             {
                 a.Alarm -= handler;
-                pressure.HighAlarmValue = pressure.LowAlarmValue = null;
+                pressure.HighAlarmValue = pressure.LowAlarmValue = temperature.LowAlarmValue = null;
                 shell.OnUi(() => window.DoCloseView());
             }
+        }
+
+        [Fact]
+        public void APollBeforeTheParametersAreLoadedGivesNothingThrowsWhenAskedToAndLogsEmptyFields()
+        {
+            var unloaded = new DalvaTor.DalvaTor(ShellFixture.Port) { DeviceIdentifier = "Z" };
+            unloaded.Wire(new GalnoNex.Infrastructure.Interface.DataProviders.SerialDataProvider(ShellFixture.Port));
+            Assert.Null(unloaded.Poll());
+            Assert.Contains("parameters are loaded", Assert.ThrowsAny<Exception>(() => unloaded.Poll(true)).Message);
+            Assert.StartsWith(unloaded.Name + ",,,,,,,,", unloaded.Poll_Log());
         }
 
         [Fact]

@@ -156,14 +156,14 @@ namespace GalnoNex.DalvaTor
 			if (File.Exists(Application.StartupPath + @"\support files\translation\Mappings.xml"))
 			{
 				Trace.WriteLine("Loading mappings");
-				TextReader textReader1 = new StreamReader(Application.StartupPath + @"\support files\translation\Mappings.xml");
-				_mappings = (DeviceRegisterList)serializer1.Deserialize(textReader1);
+				using (TextReader textReader1 = new StreamReader(Application.StartupPath + @"\support files\translation\Mappings.xml"))
+					_mappings = (DeviceRegisterList)serializer1.Deserialize(textReader1);
 			}
 			else if (File.Exists(Application.StartupPath + @"\Mappings.xml"))
 				{
 					Trace.WriteLine("Loading mappings");
-					TextReader textReader1 = new StreamReader(Application.StartupPath + @"\Mappings.xml");
-					_mappings = (DeviceRegisterList)serializer1.Deserialize(textReader1);
+					using (TextReader textReader1 = new StreamReader(Application.StartupPath + @"\Mappings.xml"))
+						_mappings = (DeviceRegisterList)serializer1.Deserialize(textReader1);
 				}
 				else
 				{
@@ -243,8 +243,8 @@ namespace GalnoNex.DalvaTor
                 }
                 else
                 {
-                    TextReader textReader1 = new StreamReader(defaults_path + registers.FindByLocation(76).value + ".xml");
-                    _defaultRegisters = (DeviceRegisterList)serializer1.Deserialize(textReader1);
+                    using (TextReader textReader1 = new StreamReader(defaults_path + registers.FindByLocation(76).value + ".xml"))
+                        _defaultRegisters = (DeviceRegisterList)serializer1.Deserialize(textReader1);
                 }
 
                 foreach (MeasurementParameter p in _measuredParameters)
@@ -427,6 +427,8 @@ namespace GalnoNex.DalvaTor
             catch(Exception ex_poll)
             {
                 Trace.Write("Error polling device: " + ex_poll.ToString());
+                if (throwErrors)
+                    throw;
             }
 
            
@@ -941,7 +943,10 @@ namespace GalnoNex.DalvaTor
             Trace.WriteLine("Wiring " + provider.Name + " on " + _name + "(" + _guid + ")");
             _mainProvider = provider;
             foreach (MeasurementParameter mp in _measuredParameters)
+            {
+                mp.Alarm -= new EventHandler<DataEventArgs<Alarm>>(p_Alarm);
                 mp.Alarm += new EventHandler<DataEventArgs<Alarm>>(p_Alarm);
+            }
 
             if (WiredUp != null) WiredUp(this, new EventArgs());
         }
@@ -969,7 +974,7 @@ namespace GalnoNex.DalvaTor
             string to_log = Name;
             foreach (ParameterType pt in expectedOrder)
             {
-                if (mpl.FindByType(pt) == null)
+                if (mpl == null || mpl.FindByType(pt) == null)
                     to_log += ",";
                 else
                 {

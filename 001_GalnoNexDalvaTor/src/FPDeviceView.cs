@@ -138,8 +138,6 @@ namespace GalnoNex.DalvaTor
 
             // clear old state
             System.Windows.Forms.Label labelToCheckForFocus = theNameLabelWasClicked ? displayTitle : label;
-            labelToCheckForFocus.TextChanged -= MeasurementTextChanged;
-            labelToCheckForFocus.TextChanged += MeasurementTextChanged;
 
             foreach (Label removeFocusHandler in RemoveFocusHandlers)
             {
@@ -148,6 +146,8 @@ namespace GalnoNex.DalvaTor
             RemoveFocusHandlers.Clear();
 
             // setup new state
+            labelToCheckForFocus.TextChanged -= MeasurementTextChanged;
+            labelToCheckForFocus.TextChanged += MeasurementTextChanged;
             RemoveFocusHandlers.Add(labelToCheckForFocus);
         }
 
@@ -164,10 +164,13 @@ namespace GalnoNex.DalvaTor
 
         private void DeviceView_Disposed(object sender, EventArgs e)
         {
-            Device.FPPollCompleted -= DeviceFPPollCompleted;
-            Device.OnOnlineChanged -= DeviceOnOnlineChanged;
-            Device.InternalDevice.FPMeasurementUpdated -= DeviceFPMeasurementPollCompleted;
-            Device.InternalDevice.FPMeasurementFailed -= InternalDeviceFPMeasurementFailed;
+            if (Device != null)
+            {
+                Device.FPPollCompleted -= DeviceFPPollCompleted;
+                Device.OnOnlineChanged -= DeviceOnOnlineChanged;
+                Device.InternalDevice.FPMeasurementUpdated -= DeviceFPMeasurementPollCompleted;
+                Device.InternalDevice.FPMeasurementFailed -= InternalDeviceFPMeasurementFailed;
+            }
 
             _presenter.DoCloseView();
         }
@@ -263,6 +266,12 @@ namespace GalnoNex.DalvaTor
 
         private void StartMeasurementButton_Click(object sender, EventArgs e)
         {
+            if (!int.TryParse(SecondsTextBox.Text, out var seconds))
+            {
+                MessageBox.Show("Seconds must be a valid integer.");
+                return;
+            }
+
             if (Device.InternalDevice.IsFPMeasurementRunning)
             {
                 if (MessageBox.Show("This will abort the current measurement. Are you sure?", "Confirm",
@@ -280,12 +289,6 @@ namespace GalnoNex.DalvaTor
                     HandleException(x);
                     DebugLogger.Log("Failed to abort measurement:", x);
                 }
-            }
-
-            if (!int.TryParse(SecondsTextBox.Text, out var seconds))
-            {
-                MessageBox.Show("Seconds must be a valid integer.");
-                return;
             }
 
             try

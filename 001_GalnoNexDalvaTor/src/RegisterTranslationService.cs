@@ -27,17 +27,16 @@ namespace GalnoNex.DalvaTor
 
             XmlSerializer serializer = new XmlSerializer(typeof(TranslationEntryContainerList));
 
-            TextReader textReader = new StreamReader(trans_dataFile);
-
-            translations = (TranslationEntryContainerList)serializer.Deserialize(textReader);
+            using (TextReader textReader = new StreamReader(trans_dataFile))
+                translations = (TranslationEntryContainerList)serializer.Deserialize(textReader);
 
             try
             {
                 if (File.Exists(path + @"support files\overrides\" + _registers.FindByLocation(76).value + ".xml"))
                 {
                     XmlSerializer override_serializer = new XmlSerializer(typeof(DeviceRegisterList));
-                    TextReader override_textReader = new StreamReader(path + @"support files\overrides\" + _registers.FindByLocation(76).value + ".xml");
-                    _registers = (DeviceRegisterList)override_serializer.Deserialize(override_textReader);
+                    using (TextReader override_textReader = new StreamReader(path + @"support files\overrides\" + _registers.FindByLocation(76).value + ".xml"))
+                        _registers = (DeviceRegisterList)override_serializer.Deserialize(override_textReader);
                 }
             }
             catch{}
@@ -52,10 +51,10 @@ namespace GalnoNex.DalvaTor
 
             #region Set and check for unassigned values
             try { info.ModelType = EntryTranslate(translations.FindByName("ModelType")); } catch { info.ModelType = "??"; }
-            try { info.ModelType = EntryTranslate(translations.FindByName("DeviceType")); } catch { info.ModelType = "??"; }
+            if (info.ModelType == "??") try { info.ModelType = EntryTranslate(translations.FindByName("DeviceType")); } catch { info.ModelType = "??"; }
             try { info.Display = EntryTranslate(translations.FindByName("Display")); } catch { info.Display = "??"; }
             try { info.Manufacturer = EntryTranslate(translations.FindByName("Manufacturer")); } catch { info.Manufacturer = "??"; }
-            try { info.ManufactureDate = Convert.ToDateTime(EntryTranslate(translations.FindByName("ManufactureMonth")) + "/" + EntryTranslate(translations.FindByName("ManufactureDay")) + "/" + EntryTranslate(translations.FindByName("ManufactureYear"))); } catch { info.ManufactureDate = new DateTime(2127, 1, 1, 0, 0, 0); }
+            try { info.ManufactureDate = Convert.ToDateTime(EntryTranslate(translations.FindByName("ManufactureMonth")) + "/" + EntryTranslate(translations.FindByName("ManufactureDay")) + "/" + EntryTranslate(translations.FindByName("ManufactureYear")), System.Globalization.CultureInfo.InvariantCulture); } catch { info.ManufactureDate = new DateTime(2127, 1, 1, 0, 0, 0); }
             int hasSerialPlus = _registers.FindByLocation(77).value & 0b0110_0011_0000_0000;
             if (hasSerialPlus != 0){
                 String head = ((_registers.FindByLocation(77).value >> 8) & 0b00000000_0110_0011).ToString("00");

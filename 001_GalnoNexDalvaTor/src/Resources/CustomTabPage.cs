@@ -171,7 +171,7 @@ namespace GalnoNex.DalvaTor.Resources
                 }
                 try
                 {
-                    string expToEvaulate = _customExpression.Text.Replace("value", val.ToString());
+                    string expToEvaulate = _customExpression.Text.Replace("value", val.ToString(System.Globalization.CultureInfo.InvariantCulture));
                     MessageBox.Show(EvaluationService.EvalToString(expToEvaulate) + " " + _customUnits.Text);
                 }
                 catch (JScriptException jse)

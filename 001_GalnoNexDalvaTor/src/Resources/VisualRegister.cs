@@ -74,6 +74,9 @@ namespace GalnoNex.DalvaTor.Resources
     private void textBox1_TextChanged(object sender, System.EventArgs e)
     {
       int tVal = 0;
+      // An empty box or a lone minus sign is a value still being typed.
+      if (this.textBox1.Text == "" || this.textBox1.Text == "-")
+        return;
       try
       {
         tVal = System.Convert.ToInt32(this.textBox1.Text);

@@ -275,8 +275,8 @@ namespace GalnoNex.DalvaTor.SupportControls
             if (alarm_status == AlarmStatus.Active) 
                 alarm_status = AlarmStatus.Cleared;
             BackgroundImage = Properties.Resources.display;
-            if (alarm_label != null)
-                alarm_label.ForeColor=Color.Black;
+            foreach (Label l in new Label[] { PressureData, TemperatureData, VolumetricData, MassData, TotalData })
+                l.ForeColor = Color.Black;
         }
         private void ClearAlarm(object sender, EventArgs e)
         {
