@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data.Odbc;
 using System.IO;
 using System.Linq;
@@ -101,6 +102,34 @@ namespace GalnoNex.Tests
         }
 
         [Fact]
+        public void TheNewLogWindowSavesADailySplitAtItsCheckedHour()
+        {
+            var controller = ShellTests.Controller<ModuleController>(shell);
+            IDataLog saved = shell.OnUi(() =>
+            {
+                NewDataLogWorkItem editor = controller.WorkItem.Items.Get<NewDataLogWorkItem>("NewLog") ?? controller.WorkItem.Items.AddNew<NewDataLogWorkItem>("NewLog");
+                editor.Show(controller.WorkItem.Workspaces["MainWorkspace"]);
+                List<Control> all = ShellFixture.All(editor.Items.Select(i => i.Value).OfType<NewDataLogView>().Single());
+                Func<string, Control> named = name => all.Single(c => c.Name == name);
+                named("LogName").Text = "daily";
+                ((ComboBox)named("FileTypeCombo")).SelectedIndex = 1;
+                named("PathText").Text = folder;
+                named("FileNameText").Text = "daily";
+                ((RadioButton)named("radioButton3")).Checked = true;
+                ((ComboBox)named("ScheduleCombo")).SelectedIndex = 1;
+                ((CheckedListBox)named("TimeList")).SetItemChecked(6, true);
+                var source = new ListViewItem(a.Name) { Tag = a };
+                source.SubItems.Add(new ListViewItem.ListViewSubItem(source, "Pressure") { Tag = Types(ParameterType.Pressure) });
+                all.OfType<ListView>().Single().Items.Add(source);
+                all.OfType<Button>().Single(b => b.Text == "Save").PerformClick();
+                return controller.dataLogs.Single(l => l.Name == "daily");
+            });
+            shell.OnUi(() => controller.dataLogs.Remove(saved));
+            Assert.Equal(SplitType.ScheduleHourly, ((TextDataLog)saved).SplitType);
+            Assert.Equal(new[] { 360 }, ((TextDataLog)saved).SplitTimes);
+        }
+
+        [Fact]
         public void ADatabaseLogInsertsRowsIntoMariaDb()
         {
             string table = "log" + Guid.NewGuid().ToString("N").Substring(0, 8);
@@ -138,6 +167,11 @@ namespace GalnoNex.Tests
                 }
                 finally { new OdbcCommand("DROP TABLE " + table, db).ExecuteNonQuery(); }
             }
+
+            // A start that fails (the table name is no name the database takes) leaves logging off.
+            var refused = new DatabaseDataLog { Name = "refused", Type = LogType.MySQLDatabase, ConnectionString = connection, DatabaseTable = "flow log" };
+            Assert.ThrowsAny<Exception>(() => refused.StartLogging());
+            Assert.False(refused.isLogging);
         }
 
         [Fact]
@@ -147,6 +181,13 @@ namespace GalnoNex.Tests
             log.NameInSeries = false;
             log.AlarmMinutes = 0.05;
             log.AddDataSource(a, Types(ParameterType.Pressure));
+            // A log that splits its file on every poll: the poll that stops it opens no new file.
+            TextDataLog split = TextLog("split", ",", StartStop.OnAlarm);
+            split.NameInSeries = false;
+            split.AlarmMinutes = 0.05;
+            split.SplitType = SplitType.Time;
+            split.SplitMinutes = 0.001;
+            split.AddDataSource(a, Types(ParameterType.Pressure));
             MeasurementParameter pressure = a.MeasuredParameters.FindByType(ParameterType.Pressure);
             Func<string[]> lines = () => File.ReadAllLines(Directory.GetFiles(folder, "alarm_*").Single());
             string[] first = null;
@@ -159,14 +200,18 @@ namespace GalnoNex.Tests
                     pressure.HighAlarmValue = new Alarm { value = 1 };
                     Until(() => log.isLogging, 5, "started by the alarm");
                     pressure.HighAlarmValue = null;
-                    Until(() => !log.isLogging, 10, "stopped after its minutes");
+                    Until(() => !log.isLogging && !split.isLogging, 10, "stopped after its minutes");
                     first = first ?? lines();
                 }
+                DeviceTests.NextPoll(a, p => true);
+                foreach (string file in Directory.GetFiles(folder, "split_*"))
+                    File.Open(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Close();
             }
             finally
             {
                 pressure.HighAlarmValue = null;
                 log.Dispose();
+                split.Dispose();
             }
             Assert.True(first.Length >= 2);
             string[] both = lines();

@@ -99,15 +99,15 @@ namespace GalnoNex.DataLoggingModule
                 return _connectionString;
             }
             // Opens and closes a test connection first. On any failure a generic exception
-            // replaces the original error and the old string is kept, but _databaseConnection has
-            // already been replaced by the new, closed connection.
+            // replaces the original error and the old string is kept. The logging connection is
+            // left alone; the next StartLogging opens one with the new string.
             set
             {
-                _databaseConnection = new OdbcConnection(value);
+                OdbcConnection testConnection = new OdbcConnection(value);
                 try
                 {
-                    _databaseConnection.Open();
-                    _databaseConnection.Close();
+                    testConnection.Open();
+                    testConnection.Close();
                 }
                 catch { throw new Exception("Could not open the database."); }
                 _connectionString = value;
@@ -262,6 +262,7 @@ namespace GalnoNex.DataLoggingModule
                 if (startStop == StartStop.Event && DateTime.Now >= _alarmStopTime)
                 {
                     this.StopLogging();
+                    return;
                 }
                 // The i-th pipe-separated value goes to the i-th column of _fields, and empty
                 // values are left out of both lists. On table T, "Dev1|14.7||" becomes "INSERT
@@ -300,12 +301,12 @@ namespace GalnoNex.DataLoggingModule
         }
 
         /// <summary>
-        /// Sets _isLogging before the connection opens and keeps one connection for the whole
-        /// session. Exceptions from Open or from the creation script reach the caller.
+        /// Sets _isLogging once the connection is open and the table is there, and keeps one
+        /// connection for the whole session. Exceptions from Open or from the creation script
+        /// reach the caller, and logging stays off.
         /// </summary>
         public void StartLogging()
         {
-            _isLogging = true;
             _databaseConnection = new OdbcConnection(_connectionString);
             _databaseConnection.Open();
             _internalCommand = new OdbcCommand();
@@ -337,6 +338,7 @@ namespace GalnoNex.DataLoggingModule
             try
             {
                 _fields = (DatabaseFieldList)xmlser.Deserialize(tr);
+                tr.Close();
             }
             catch
             {
@@ -358,6 +360,7 @@ namespace GalnoNex.DataLoggingModule
                 tw.Close();
             }
 
+            _isLogging = true;
             foreach (LogDataHolder hold in _holders)
             {
                 hold.Bind();
@@ -377,7 +380,7 @@ namespace GalnoNex.DataLoggingModule
             _isLogging = false;
             try
             {
-                while (_databaseConnection.State == System.Data.ConnectionState.Executing)
+                while (_databaseConnection != null && _databaseConnection.State == System.Data.ConnectionState.Executing)
                 { System.Threading.Thread.Sleep(10); }
                 if (_databaseConnection != null)
                     _databaseConnection.Close();

@@ -130,6 +130,7 @@ namespace GalnoNex.DataLoggingModule
                 if (startStop == StartStop.StartOnAlarm && DateTime.Now >= _alarmStopTime)
                 {
                     StopLogging();
+                    return;
                 }
 
                 string[] split = e.Data.Split('|');
@@ -192,8 +193,6 @@ namespace GalnoNex.DataLoggingModule
 
         public void StartLogging()
         {
-            _isLogging = true;
-
             //Check to ensure that the database exists:
             FileInfo fi = new FileInfo(_filePath);
             if (!fi.Exists) File.Copy(System.Windows.Forms.Application.StartupPath + @"\support files\database\shell.mdb", fi.FullName);
@@ -228,6 +227,7 @@ namespace GalnoNex.DataLoggingModule
             try
             {
                 _fields = (DatabaseFieldList)r.Deserialize(q);
+                q.Close();
             }
             catch
             {
@@ -252,6 +252,7 @@ namespace GalnoNex.DataLoggingModule
                 shelld.Close();
             }
 
+            _isLogging = true;
             foreach (LogDataHolder hold in _holders)
             {
                 hold.Bind();
@@ -316,6 +317,8 @@ namespace GalnoNex.DataLoggingModule
 
         public void Dispose()
         {
+            if (_isLogging)
+                StopLogging();
             foreach (LogDataHolder hold in _holders)
             {
                 hold.Unbind();

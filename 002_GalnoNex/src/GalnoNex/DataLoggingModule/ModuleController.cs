@@ -221,9 +221,8 @@ namespace GalnoNex.DataLoggingModule
                     if (wcache_item.GetType() == typeof(TextDataLog))
                         wcache_items.Add((TextDataLog)wcache_item);
                 XmlSerializer xml = new XmlSerializer(typeof(List<TextDataLog>));
-                Stream f = new FileStream(Application.StartupPath + @"\state\text_data_logs.xml", FileMode.Create);
-                xml.Serialize(f, wcache_items);
-                f.Close();
+                using (Stream f = new FileStream(Application.StartupPath + @"\state\text_data_logs.xml", FileMode.Create))
+                    xml.Serialize(f, wcache_items);
             }
             catch (Exception er)
             {
@@ -236,9 +235,8 @@ namespace GalnoNex.DataLoggingModule
                     if (wcache_item.GetType() == typeof(HybridDataLog))
                         wcache_items.Add((HybridDataLog)wcache_item);
                 XmlSerializer xml = new XmlSerializer(typeof(List<HybridDataLog>));
-                Stream f = new FileStream(Application.StartupPath + @"\state\hybrid_data_logs.xml", FileMode.Create);
-                xml.Serialize(f, wcache_items);
-                f.Close();
+                using (Stream f = new FileStream(Application.StartupPath + @"\state\hybrid_data_logs.xml", FileMode.Create))
+                    xml.Serialize(f, wcache_items);
             }
             catch (Exception er)
             {
@@ -251,9 +249,8 @@ namespace GalnoNex.DataLoggingModule
                     if (wcache_item.GetType() == typeof(DatabaseDataLog))
                         wcache_items.Add((DatabaseDataLog)wcache_item);
                 XmlSerializer xml = new XmlSerializer(typeof(List<DatabaseDataLog>));
-                Stream f = new FileStream(Application.StartupPath + @"\state\database_data_logs.xml", FileMode.Create);
-                xml.Serialize(f, wcache_items);
-                f.Close();
+                using (Stream f = new FileStream(Application.StartupPath + @"\state\database_data_logs.xml", FileMode.Create))
+                    xml.Serialize(f, wcache_items);
             }
             catch (Exception er)
             {
@@ -365,7 +362,10 @@ namespace GalnoNex.DataLoggingModule
                     RegisterLogs(d);
                 }
             }
-            catch { }
+            catch (Exception er)
+            {
+                MessageBox.Show(er.ToString());
+            }
         }
 
         private void d_DoubleClicked(object sender, DataEventArgs<IListBoxItem> e)
@@ -392,9 +392,13 @@ namespace GalnoNex.DataLoggingModule
                 {
                     IDataLog log = dataLogs[e.Data.Index];
                     SizeF bmpSize = log.Icon.PhysicalDimension;
-                    Image img = log.Icon.GetThumbnailImage(16, 16, null, IntPtr.Zero);
-                    e.Data.Graphics.DrawImage(img, e.Data.Bounds.X + 2, e.Data.Bounds.Y);
-                    e.Data.Graphics.DrawString(log.Name, new Font(FontFamily.GenericSansSerif, 8, FontStyle.Regular), new SolidBrush(Color.Black), e.Data.Bounds.X + 22, e.Data.Bounds.Y + 4);
+                    using (Image img = log.Icon.GetThumbnailImage(16, 16, null, IntPtr.Zero))
+                    using (Font font = new Font(FontFamily.GenericSansSerif, 8, FontStyle.Regular))
+                    using (SolidBrush brush = new SolidBrush(Color.Black))
+                    {
+                        e.Data.Graphics.DrawImage(img, e.Data.Bounds.X + 2, e.Data.Bounds.Y);
+                        e.Data.Graphics.DrawString(log.Name, font, brush, e.Data.Bounds.X + 22, e.Data.Bounds.Y + 4);
+                    }
                 }
                 catch { }
             }

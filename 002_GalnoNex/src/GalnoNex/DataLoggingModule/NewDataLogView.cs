@@ -257,6 +257,7 @@ namespace GalnoNex.DataLoggingModule
             try
             {
                 conn.Open();
+                conn.Close();
                 MessageBox.Show("Connection is good.");
             }
             catch (Exception e1)
@@ -533,7 +534,13 @@ namespace GalnoNex.DataLoggingModule
                 else if (radioButton1.Checked)
                 {
                     newLog.SplitType = SplitType.FileSize;
-                    newLog.Split_Bytes = (long)(Convert.ToDouble(textBox1.Text) * 1000); //convert KB to B
+                    try { newLog.Split_Bytes = (long)(Convert.ToDouble(textBox1.Text) * 1000); } //convert KB to B
+                    catch
+                    {
+                        MessageBox.Show("Please enter a valid size.");
+                        textBox1.Focus();
+                        return;
+                    }
                 }
                 else if (radioButton2.Checked)
                 {
@@ -553,6 +560,11 @@ namespace GalnoNex.DataLoggingModule
                 }
                 else if (radioButton3.Checked)
                 {
+                    if (TimeList.CheckedIndices.Count == 0)
+                    {
+                        MessageBox.Show("Please check a split time.");
+                        return;
+                    }
                     if (ScheduleCombo.SelectedIndex == 0)
                     {
                         newLog.SplitType = SplitType.Schedule;
@@ -564,7 +576,7 @@ namespace GalnoNex.DataLoggingModule
                     else
                     {
                         newLog.SplitType = SplitType.ScheduleHourly;
-                        newLog.SplitTimes.Add(TimeList.SelectedIndex * 60);
+                        newLog.SplitTimes.Add(TimeList.CheckedIndices[0] * 60);
                     }
                 }
 
@@ -861,8 +873,8 @@ namespace GalnoNex.DataLoggingModule
                             runOnce.Checked = true;
                             if (l.StartStopSchedule.dateModified)
                             {
-                                startTime.Value.AddMinutes(10);
-                                startDate.Value.AddMinutes(10);
+                                startTime.Value = startTime.Value.AddMinutes(10);
+                                startDate.Value = startDate.Value.AddMinutes(10);
                             }
                             break;
                         case SchedRepeat.Daily: runDaily.Checked = true;

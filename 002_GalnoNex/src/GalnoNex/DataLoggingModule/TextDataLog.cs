@@ -272,20 +272,24 @@ namespace GalnoNex.DataLoggingModule
                 try
                 {
                     _workingFile.Refresh();
-                    if (_fileWriter != null)
+                    // The size watcher splits files on its own thread, so a row and a split take turns.
+                    lock (this)
                     {
-                        // Rows arrive pipe-separated, so with a comma delimiter "A|1.5|2.0"
-                        // becomes "A,1.5,2.0" plus the line end; flushing after each row puts it
-                        // on disk at once.
-                        string str = e.Data.Replace("|", _delimiter) + _eol;
-                        _fileWriter.Write(str);
-                        _fileWriter.Flush();
+                        if (_fileWriter != null)
+                        {
+                            // Rows arrive pipe-separated, so with a comma delimiter "A|1.5|2.0"
+                            // becomes "A,1.5,2.0" plus the line end; flushing after each row puts it
+                            // on disk at once.
+                            string str = e.Data.Replace("|", _delimiter) + _eol;
+                            _fileWriter.Write(str);
+                            _fileWriter.Flush();
+                        }
                     }
                 }
                 catch (Exception ex) { System.Diagnostics.Trace.WriteLine("Unable to log data\r\n" + ex.ToString()); }
                 // Time-based splits are checked only when a poll arrives, so a split happens at
-                // the first poll after it falls due.
-                if ((_splitType == Infrastructure.Interface.SplitType.Minutes ||
+                // the first poll after it falls due, unless that poll stopped the log.
+                if (_isLogging && (_splitType == Infrastructure.Interface.SplitType.Minutes ||
                     _splitType == Infrastructure.Interface.SplitType.ScheduleHourly ||
                     _splitType == Infrastructure.Interface.SplitType.DateTime) && (_nextSplit <= DateTime.Now))
                     SplitFile();
@@ -361,13 +365,16 @@ namespace GalnoNex.DataLoggingModule
         /// </summary>
         void watch_Changed(object sender, FileSystemEventArgs e)
         {
-            _workingFile.Refresh();
-            if (_workingFile.Length >= split_bytes)
+            lock (this)
             {
-                SplitFile();
-                watch.EnableRaisingEvents = false;
-                watch.Filter = _workingFile.Name;
-                watch.EnableRaisingEvents = true;
+                _workingFile.Refresh();
+                if (_workingFile.Length >= split_bytes)
+                {
+                    SplitFile();
+                    watch.EnableRaisingEvents = false;
+                    watch.Filter = _workingFile.Name;
+                    watch.EnableRaisingEvents = true;
+                }
             }
         }
 
@@ -429,11 +436,13 @@ namespace GalnoNex.DataLoggingModule
 
         /// <summary>
         /// Closing the StreamWriter also closes its FileStream, and nulling it makes any later poll
-        /// skip writing.
+        /// skip writing. The size watcher goes with it; the next start makes a new one.
         /// </summary>
         public void StopLogging()
         {
             _isLogging = false;
+            if (watch != null)
+                watch.Dispose();
             try
             {
                 _fileWriter.Close();
@@ -493,11 +502,13 @@ namespace GalnoNex.DataLoggingModule
         }
 
         /// <summary>
-        /// Unbinds every holder and drops the list, after which GetDataSources returns null and
-        /// AddDataSource or Wire would throw.
+        /// Stops logging if it is on, then unbinds every holder and drops the list, after which
+        /// GetDataSources returns null and AddDataSource or Wire would throw.
         /// </summary>
         public void Dispose()
         {
+            if (_isLogging)
+                StopLogging();
             foreach (Infrastructure.Interface.LogDataHolder hold in _holders)
             {
                 hold.Unbind();
