@@ -273,12 +273,14 @@ namespace GalnoNex.Infrastructure.Shell
                                     try
                                     {
                                         string wqlPortName = portName.Replace("\\", "\\\\").Replace("'", "\\'");
-                                        ManagementObjectSearcher searcher = new ManagementObjectSearcher("select * from Win32_PnPEntity Where Name Like '%(" + wqlPortName + "%)%' ");
-
-                                        foreach (ManagementObject queryObj in searcher.Get())
+                                        using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("select * from Win32_PnPEntity Where Name Like '%(" + wqlPortName + "%)%' "))
+                                        using (ManagementObjectCollection results = searcher.Get())
                                         {
-                                            desc = queryObj["Name"].ToString();
-                                            break;
+                                            foreach (ManagementObject queryObj in results)
+                                            {
+                                                desc = queryObj["Name"].ToString();
+                                                break;
+                                            }
                                         }
 
                                         Splash.SetStatus("Found " + desc);
@@ -383,25 +385,25 @@ namespace GalnoNex.Infrastructure.Shell
             try
             {
                 CultureInfo ci = new CultureInfo("en-us");
-                StreamWriter writer = new StreamWriter(File.Open(Application.StartupPath + @"\logs\error.log", FileMode.Append));
-
-                writer.WriteLine("Error at " + DateTime.Now.ToString("G") + "(Version : " + Application.ProductVersion + " )");
-                writer.WriteLine("Source: " + ex.Source);
-                writer.WriteLine("Stack Trace: " + ex.StackTrace);
-                writer.WriteLine("Message: " + ex.Message.ToString(ci));
-                writer.WriteLine("Exception Type: " + ex.GetType().ToString());
-
-                if (ex.InnerException != null)
+                using (StreamWriter writer = new StreamWriter(File.Open(Application.StartupPath + @"\logs\error.log", FileMode.Append)))
                 {
-                    writer.WriteLine("*** Inner Exception ***");
-                    writer.WriteLine("Source: " + ex.InnerException.Source);
-                    writer.WriteLine("Stack Trace: " + ex.InnerException.StackTrace);
-                    writer.WriteLine("Message: " + ex.InnerException.Message.ToString(ci));
-                    writer.WriteLine("*** End Inner Exception ***");
-                }
+                    writer.WriteLine("Error at " + DateTime.Now.ToString("G") + "(Version : " + Application.ProductVersion + " )");
+                    writer.WriteLine("Source: " + ex.Source);
+                    writer.WriteLine("Stack Trace: " + ex.StackTrace);
+                    writer.WriteLine("Message: " + ex.Message.ToString(ci));
+                    writer.WriteLine("Exception Type: " + ex.GetType().ToString());
 
-                writer.WriteLine("\r\n");
-                writer.Close();
+                    if (ex.InnerException != null)
+                    {
+                        writer.WriteLine("*** Inner Exception ***");
+                        writer.WriteLine("Source: " + ex.InnerException.Source);
+                        writer.WriteLine("Stack Trace: " + ex.InnerException.StackTrace);
+                        writer.WriteLine("Message: " + ex.InnerException.Message.ToString(ci));
+                        writer.WriteLine("*** End Inner Exception ***");
+                    }
+
+                    writer.WriteLine("\r\n");
+                }
             }
             catch
             {
