@@ -58,15 +58,22 @@ namespace GalnoNex.Tests
             try
             {
                 RichTextBox output = Press(script, "Run");
+                Func<string, int> count = start => Text(output).Split('\n').Count(l => l.StartsWith(start));
                 Thread.Sleep(1500);
                 Assert.Equal(2.0, SetPoint(a), 2);
-                ShellFixture.Wait(() => Text(output).Split('\n').Count(l => l.StartsWith("Script completed")) == 2 ? "done" : null, 25);
+
+                // Run pressed again while the second pass is running starts nothing.
+                ShellFixture.Wait(() => count("Script completed") == 1 ? "first pass" : null, 15);
+                Press(script, "Run");
+                ShellFixture.Wait(() => count("Script completed") == 2 ? "done" : null, 25);
+                Thread.Sleep(1000);
+                Assert.Equal(2, count("Script started"));
                 Assert.Equal(6.0, SetPoint(a), 2);
                 Assert.Contains("command 2: ChangeSetPoint(6) on A@COM3", Text(output));
 
-                // The runner keeps its log open after the last pass (Mono then refuses to open it in-process).
-                var cat = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("cat", csv) { UseShellExecute = false, RedirectStandardOutput = true });
-                string[] lines = cat.StandardOutput.ReadToEnd().Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
+                // After the last pass the runner has closed its log.
+                ShellFixture.Wait(() => { try { File.Open(csv, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Close(); return "closed"; } catch (IOException) { return null; } }, 5);
+                string[] lines = File.ReadAllLines(csv);
                 Assert.Equal("Identifier,Pressure,Temperature,Volume,Mass,Set Point,Total,Gas,Date,Time", lines[0]);
                 Assert.Equal(3, lines.Length);
                 foreach (string row in lines.Skip(1))
@@ -85,10 +92,12 @@ namespace GalnoNex.Tests
         [Fact]
         public void AScriptLoopsUntilItIsStopped()
         {
+            // A command that fails (its set point is no number) leaves the others and the loop running.
             var script = new Script { Name = "loops", Loops = 0, LoopWaitTime = 0.5 };
-            script.Commands.Add(Command(0, "ChangeSetPoint", "1"));
+            script.Commands.AddRange(new[] { Command(0, "ChangeSetPoint", "one"), Command(0, "ChangeSetPoint", "1") });
             RichTextBox output = Press(script, "Run");
             ShellFixture.Wait(() => Text(output).Split('\n').Count(l => l.StartsWith("Script started")) >= 3 ? "looped" : null, 15);
+            Assert.Equal(1.0, SetPoint(a), 2);
             Press(script, "Stop");
             ShellFixture.Wait(() => Text(output).Contains("Script cancelled") ? "stopped" : null, 10);
             int started = Text(output).Split('\n').Count(l => l.StartsWith("Script started"));
@@ -98,9 +107,10 @@ namespace GalnoNex.Tests
         }
 
         [Fact]
-        public void ACodeScriptCallsADeviceAndWritesToOutputAndRunsAgainAfterAStop()
+        public void ACodeScriptCallsADeviceAndWritesToOutputAndItsLogAndRunsAgainAfterAStop()
         {
-            var script = new Script { Name = "code", EvaluationCode = "A_COM3.ChangeSetPoint(3.5);\nOutput.WriteLine('set ' + A_COM3.Name);\nvar n = 0;\nwhile (!Info.Cancel) { n++; if (n == 3) Output.WriteLine('looping'); Wait(100); }" };
+            string log = Path.Combine(Path.GetTempPath(), "galnonex-code-" + Guid.NewGuid().ToString("N") + ".csv");
+            var script = new Script { Name = "code", LogName = log, EvaluationCode = "A_COM3.ChangeSetPoint(3.5);\nOutput.WriteLine('set ' + A_COM3.Name);\nLog.WriteLine('row');\nvar n = 0;\nwhile (!Info.Cancel) { n++; if (n == 3) Output.WriteLine('looping'); Wait(100); }" };
             Func<RichTextBox, int> looping = output => Text(output).Split('\n').Count(l => l.StartsWith("looping"));
             try
             {
@@ -108,12 +118,29 @@ namespace GalnoNex.Tests
                 ShellFixture.Wait(() => Text(output).Contains("set " + a.Name) ? "written" : null, 15);
                 DeviceTests.NextPoll(a, p => Math.Abs(DeviceTests.Value(p, ParameterType.SetPoint) - 3.5) < 0.01);
                 ShellFixture.Wait(() => looping(output) == 1 ? "looping" : null, 10);
+
+                // Run pressed again while it runs starts no second script.
+                Press(script, "Run");
+                Thread.Sleep(1000);
+                Assert.Equal(1, looping(output));
+
+                // Stopped, the script has closed its log.
                 Press(script, "Stop");
+                Assert.Equal(1, File.ReadAllLines(log).Count(l => l == "row"));
                 Press(script, "Run");
                 ShellFixture.Wait(() => looping(output) == 2 ? "looping again" : null, 10);
                 Press(script, "Stop");
+                Assert.Equal(2, File.ReadAllLines(log).Count(l => l == "row"));
+
+                // A script that does not compile says so.
+                RichTextBox bad = Press(new Script { Name = "bad", EvaluationCode = "Output.WriteLine(;" }, "Run");
+                Assert.Contains("Unable to run the script", Text(bad));
             }
-            finally { a.ChangeSetPoint(0); }
+            finally
+            {
+                a.ChangeSetPoint(0);
+                File.Delete(log);
+            }
         }
 
         [Fact]

@@ -65,7 +65,7 @@ namespace GalnoNex.ScriptingModule
 
             foreach (Assembly a in assemblies)
             {
-                MessageBox.Show(a.FullName);
+                System.Diagnostics.Trace.WriteLine(a.FullName);
                 foreach (Type t in a.GetTypes())
                 {
                     if (t.IsClass == true)

@@ -323,17 +323,23 @@ namespace GalnoNex.ScriptingModule
                         }
                         Thread.Sleep((int)10);
                     }
-
-                    IsScriptRunning = false;
                 }
+
+                // The last pass closes the log, so its file is released and the next run opens its own.
+                if (FileWriter != null)
+                {
+                    FileWriter.Close();
+                    FileWriter = null;
+                }
+                IsScriptRunning = false;
             });
             // Returns at once; the passes run on the new thread.
             ScriptRunThread.Start();
         }
 
         /// <summary>
-        /// Sets the cancel flag, waits for the worker, then raises OnCanceling with an empty
-        /// message; the event fires even when no script was running.
+        /// Sets the cancel flag, waits for the worker, closes the log, then raises OnCanceling with
+        /// an empty message; the event fires even when no script was running.
         /// </summary>
         public void StopScript()
         {
@@ -342,9 +348,15 @@ namespace GalnoNex.ScriptingModule
             // wait until the thread has completed
             if (ScriptRunThread != null)
             {
-                // Polls every 100 ms while the worker reports the Running state.
-                while (ScriptRunThread.ThreadState == System.Threading.ThreadState.Running)
+                // Polls every 100 ms until the worker has ended, sleeping or not.
+                while (ScriptRunThread.IsAlive)
                     Thread.Sleep(100);
+            }
+
+            if (FileWriter != null)
+            {
+                FileWriter.Close();
+                FileWriter = null;
             }
 
             if (OnCanceling != null)
@@ -378,7 +390,16 @@ namespace GalnoNex.ScriptingModule
                 if (IsTimeToRun(command))
                 {
                     IsCommandRunning = true;
-                    RunCommand(command);
+                    try
+                    {
+                        RunCommand(command);
+                    }
+                    catch (Exception ex)
+                    {
+                        // A command that fails is reported and counts as run; the pass goes on.
+                        Trace.WriteLine("Script command " + (NextCommandIndex + 1) + " failed: " + ex.Message);
+                        IsCommandRunning = false;
+                    }
 
                     // wait for any command running to finish
                     // because many commands have a "wait until"
@@ -444,7 +465,7 @@ namespace GalnoNex.ScriptingModule
 
             // "MFC1@COM3" splits into "MFC1" and "COM3", and the device is looked up as port 3,
             // name "MFC1". An identifier without '@' or with a non-numeric port makes this line
-            // throw on the worker thread.
+            // throw, and the command fails.
             DalvaTor.DalvaTor device =
                 (DalvaTor.DalvaTor)DeviceProvider.GetDevice(int.Parse(sepIdentifier[1].Replace("COM", "")), sepIdentifier[0]);
 
@@ -505,7 +526,7 @@ namespace GalnoNex.ScriptingModule
                     // poll lacks that type, so the columns stay aligned with the header.
                     foreach (Infrastructure.Interface.Measurement.ParameterType type in DalvaTor.DalvaTor.ExpectedOrder)
                     {
-                        if (pollResults.FindByType(type) == null)
+                        if (pollResults == null || pollResults.FindByType(type) == null)
                             dataLine += ",";
                         else
                         {

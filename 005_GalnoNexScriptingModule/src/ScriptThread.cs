@@ -1,6 +1,7 @@
 /*
  * Wraps an embedded script-engine script so it can serve as a thread entry point, with any
- * exception it raises discarded.
+ * exception it raises discarded. The script's log, if it has one, is closed when the script ends,
+ * fails or is stopped.
  */
 using ScriptDotNet;
 
@@ -21,9 +22,15 @@ namespace GalnoNex.ScriptingModule
             {
 
             }
+            finally
+            {
+                if (log != null)
+                    log.Close();
+            }
 
             
         }
+        public System.IO.StreamWriter log;
         public string commands = "";
         public bool exiting = false;
 

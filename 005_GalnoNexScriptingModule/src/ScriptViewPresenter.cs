@@ -64,6 +64,9 @@ namespace GalnoNex.ScriptingModule
                 string LogPath = "";
                 try
                 {
+                    // no need to have two scripts running
+                    if (t != null && t.IsAlive)
+                        return;
                     t = new Thread(new ThreadStart(holder.RunScript));
                     toLoad = "function Wait(n){\r\n                    x = n;\r\n                    while(x > 0)\r\n                    {\r\n                        if(x<100){\r\n                            Sleep(x);\r\n                            x = 0;\r\n                        }\r\n                        else{\r\n                            Sleep(100);\r\n                            x = x - 100;\r\n                        }\r\n                        DoEvents();\r\n                    }\r\n                     }\r\n                    ";
                     LogPath = ((Script)WorkItem.State["Script"]).LogName;
@@ -74,7 +77,7 @@ namespace GalnoNex.ScriptingModule
                 {
                     ScriptDotNet.Script s = ScriptDotNet.Script.Compile(toLoad + toRun);
                     //set log start
-                    StreamWriter LogFile;
+                    StreamWriter LogFile = null;
                     if (LogPath.Length > 0)
                     {
                         if (!File.Exists(LogPath))
@@ -88,6 +91,7 @@ namespace GalnoNex.ScriptingModule
                         }
                         s.AddObject("Log", LogFile);
                     }
+                    holder.log = LogFile;
                     //set log end
 
                     //set all items used in the script start
@@ -114,7 +118,10 @@ namespace GalnoNex.ScriptingModule
 
                     t.Start();
                 }
-                catch { }
+                catch (Exception ex)
+                {
+                    ((RichTextBox)output).AppendText("Unable to run the script: " + ex.Message + "\r\n");
+                }
 
             }
             catch { }
