@@ -24,7 +24,7 @@ namespace GalnoNex.MacroModule
         public event EventHandler<DataEventArgs<string>> RequestOpenWindowNames;
 
         [EventSubscription("PublishWindowNames", Thread = ThreadOption.UserInterface)]
-        public void win_names(object sendre, DataEventArgs<List<IListBoxItem>> e)
+        public void OnPublishWindowNames(object sender, DataEventArgs<List<IListBoxItem>> e)
         {
             if (WindowNameReceived != null)
                  WindowNameReceived(this, e);
@@ -33,7 +33,7 @@ namespace GalnoNex.MacroModule
         public event EventHandler<DataEventArgs<List<IListBoxItem>>> WindowNameReceived;
 
         [EventSubscription("PublishOpenWindowNames", Thread = ThreadOption.UserInterface)]
-        public void win_names2(object sendre, DataEventArgs<List<string>> e)
+        public void OnPublishOpenWindowNames(object sender, DataEventArgs<List<string>> e)
         {
             if (OpenWindowNameReceived != null)
                 OpenWindowNameReceived(this, e);
