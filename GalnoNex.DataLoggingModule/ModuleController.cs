@@ -18,7 +18,7 @@ namespace GalnoNex.DataLoggingModule
     public class ModuleController : GalnoNex.Infrastructure.Interface.LauncherWorkItemController
     {
         private List<ToolStripStatusLabel> logging;
-        private ListDockableWindow d;
+        private ListDockableWindow logWindow;
         private ToolStripMenuItem t;
         private byte[] window_guid;
 
@@ -101,23 +101,23 @@ namespace GalnoNex.DataLoggingModule
             try { WorkItem.Load(); }
             catch { }
             WorkItem.Terminating += new EventHandler(RootWorkItem_Terminating);
-            d = AddWindow("Data Logs", (Image)Properties.Resources.log1, new Guid(window_guid));
-            d.RequestDraw += new EventHandler<DataEventArgs<DrawItemEventArgs>>(d_RequestDraw);
-            d.DoubleClicked += new EventHandler<DataEventArgs<IListBoxItem>>(d_DoubleClicked);
-            d.RefreshItems += new EventHandler<DataEventArgs<EventArgs>>(d_RefreshItems);
-            d.NewItem += new EventHandler<DataEventArgs<EventArgs>>(d_NewItem);
-            d.EditItem += new EventHandler<DataEventArgs<IListBoxItem>>(d_EditItem);
-            d.RemoveItem += new EventHandler<DataEventArgs<IListBoxItem>>(d_RemoveItem);
-            d.Closing += new TD.SandDock.DockControlClosingEventHandler(d_Closing);
-            ToolStripButton start = d.AddMenuItem((Image)Properties.Resources.clock, "Start/Stop");
+            logWindow = AddWindow("Data Logs", (Image)Properties.Resources.log1, new Guid(window_guid));
+            logWindow.RequestDraw += new EventHandler<DataEventArgs<DrawItemEventArgs>>(logWindow_RequestDraw);
+            logWindow.DoubleClicked += new EventHandler<DataEventArgs<IListBoxItem>>(logWindow_DoubleClicked);
+            logWindow.RefreshItems += new EventHandler<DataEventArgs<EventArgs>>(logWindow_RefreshItems);
+            logWindow.NewItem += new EventHandler<DataEventArgs<EventArgs>>(logWindow_NewItem);
+            logWindow.EditItem += new EventHandler<DataEventArgs<IListBoxItem>>(logWindow_EditItem);
+            logWindow.RemoveItem += new EventHandler<DataEventArgs<IListBoxItem>>(logWindow_RemoveItem);
+            logWindow.Closing += new TD.SandDock.DockControlClosingEventHandler(logWindow_Closing);
+            ToolStripButton start = logWindow.AddMenuItem((Image)Properties.Resources.clock, "Start/Stop");
             start.Click += new EventHandler(b_Click);
-            ToolStripButton open = d.AddMenuItem((Image)Properties.Resources.folder, "Open Folder");
+            ToolStripButton open = logWindow.AddMenuItem((Image)Properties.Resources.folder, "Open Folder");
             open.Click += new EventHandler(c_Click);
             t = AddViewMenuItem("Data Logs", CheckState.Checked);
             t.Click += new EventHandler(t_Click);
             if (LoadLayout != null) LoadLayout(this, new DataEventArgs<string>(""));
-            if (!d.IsDocked && !d.IsFloating) t.CheckState = CheckState.Unchecked;
-            RegisterLogs(d);
+            if (!logWindow.IsDocked && !logWindow.IsFloating) t.CheckState = CheckState.Unchecked;
+            RegisterLogs(logWindow);
 
             //wire logs
             IDeviceList collection = new IDeviceList((List<IDevice>)WorkItem.RootWorkItem.State["Devices"]);
@@ -142,9 +142,9 @@ namespace GalnoNex.DataLoggingModule
 
         private void c_Click(object sender, EventArgs e)
         {
-            if (d.SelectedItem != null)
+            if (logWindow.SelectedItem != null)
             {
-                IDataLog log = (IDataLog)d.SelectedItem;
+                IDataLog log = (IDataLog)logWindow.SelectedItem;
                 try
                 {
                     TextDataLog ascii_log = (TextDataLog)log;
@@ -161,9 +161,9 @@ namespace GalnoNex.DataLoggingModule
         {
             try
             {
-                if (d.SelectedItem != null)
+                if (logWindow.SelectedItem != null)
                 {
-                    IDataLog log = (IDataLog)d.SelectedItem;
+                    IDataLog log = (IDataLog)logWindow.SelectedItem;
                     if (log.isLogging) log.StopLogging();
                     else log.StartLogging();
                 }
@@ -178,17 +178,17 @@ namespace GalnoNex.DataLoggingModule
         {
             if (t.Checked)
             {
-                d.Close();
+                logWindow.Close();
                 t.Checked = false;
             }
             else
             {
-                d.Open();
+                logWindow.Open();
                 t.Checked = true;
             }
         }
 
-        private void d_Closing(object sender, TD.SandDock.DockControlClosingEventArgs e)
+        private void logWindow_Closing(object sender, TD.SandDock.DockControlClosingEventArgs e)
         {
             t.Checked = false;
         }
@@ -258,7 +258,7 @@ namespace GalnoNex.DataLoggingModule
             }
         }
 
-        private void RegisterLogs(ListDockableWindow d)
+        private void RegisterLogs(ListDockableWindow window)
         {
             System.Diagnostics.Trace.WriteLine("Registering " + dataLogs.Count + " log(s).");
             foreach (IDataLog log in dataLogs)
@@ -266,7 +266,7 @@ namespace GalnoNex.DataLoggingModule
                 try
                 {
                     System.Diagnostics.Trace.WriteLine("Registering log " + log.Name);
-                    RegisterListItem(log, d);
+                    RegisterListItem(log, window);
                     log.StartedLogging -= new EventHandler<DataEventArgs<string>>(t_StartedLogging);
                     log.StoppedLogging -= new EventHandler<DataEventArgs<string>>(t_StoppedLogging);
                     log.StartedLogging += new EventHandler<DataEventArgs<string>>(t_StartedLogging);
@@ -300,7 +300,7 @@ namespace GalnoNex.DataLoggingModule
             UpdateStatus(label, StatusMode.Complete);
         }
 
-        private void d_NewItem(object sender, DataEventArgs<EventArgs> e)
+        private void logWindow_NewItem(object sender, DataEventArgs<EventArgs> e)
         {
             NewDataLogWorkItem newLogWorkItem = WorkItem.Items.Get<NewDataLogWorkItem>("NewLog");
             if (newLogWorkItem == null)
@@ -310,7 +310,7 @@ namespace GalnoNex.DataLoggingModule
             newLogWorkItem.Show(WorkItem.Workspaces["MainWorkspace"]);
         }
 
-        private void d_EditItem(object sender, DataEventArgs<IListBoxItem> e)
+        private void logWindow_EditItem(object sender, DataEventArgs<IListBoxItem> e)
         {
             IDataLog log = (IDataLog)e.Data;
             NewDataLogWorkItem newLogWorkItem = WorkItem.Items.Get<NewDataLogWorkItem>("EditLog-" + log.Name);
@@ -325,15 +325,15 @@ namespace GalnoNex.DataLoggingModule
         [EventSubscription("RefreshItems", Thread = ThreadOption.UserInterface)]
         public void refresh_devices(object sender, DataEventArgs<string> e)
         {
-            d_RefreshItems(sender, new DataEventArgs<EventArgs>(new EventArgs()));
+            logWindow_RefreshItems(sender, new DataEventArgs<EventArgs>(new EventArgs()));
         }
 
-        private void d_RefreshItems(object sender, DataEventArgs<EventArgs> e)
+        private void logWindow_RefreshItems(object sender, DataEventArgs<EventArgs> e)
         {
             try
             {
-                d.ClearItems();
-                RegisterLogs(d);
+                logWindow.ClearItems();
+                RegisterLogs(logWindow);
             }
             catch (Exception er)
             {
@@ -341,7 +341,7 @@ namespace GalnoNex.DataLoggingModule
             }
         }
 
-        private void d_RemoveItem(object sender, DataEventArgs<IListBoxItem> e)
+        private void logWindow_RemoveItem(object sender, DataEventArgs<IListBoxItem> e)
         {
             try
             {
@@ -356,10 +356,10 @@ namespace GalnoNex.DataLoggingModule
                     if (editwi != null) editwi.Dispose();
                     dataLogs.Remove((IDataLog)e.Data);
                     base.WorkItem.State["DataLogs"] = dataLogs;
-                    d.ClearItems();
+                    logWindow.ClearItems();
                     ((IDisposable)log).Dispose();
                     log = null;
-                    RegisterLogs(d);
+                    RegisterLogs(logWindow);
                 }
             }
             catch (Exception er)
@@ -368,7 +368,7 @@ namespace GalnoNex.DataLoggingModule
             }
         }
 
-        private void d_DoubleClicked(object sender, DataEventArgs<IListBoxItem> e)
+        private void logWindow_DoubleClicked(object sender, DataEventArgs<IListBoxItem> e)
         {
             try
             {
@@ -382,7 +382,7 @@ namespace GalnoNex.DataLoggingModule
             }
         }
 
-        private void d_RequestDraw(object sender, DataEventArgs<DrawItemEventArgs> e)
+        private void logWindow_RequestDraw(object sender, DataEventArgs<DrawItemEventArgs> e)
         {
             e.Data.DrawBackground();
             e.Data.DrawFocusRectangle();
@@ -410,7 +410,7 @@ namespace GalnoNex.DataLoggingModule
         [EventSubscription("RequestWindowNames", Thread = ThreadOption.UserInterface)]
         public void GetWindowNames(object sender, DataEventArgs<string> e)
         {
-            if (PublishWindowNames != null) PublishWindowNames(this, new DataEventArgs<List<IListBoxItem>>((List<IListBoxItem>)d.GetItems()));
+            if (PublishWindowNames != null) PublishWindowNames(this, new DataEventArgs<List<IListBoxItem>>((List<IListBoxItem>)logWindow.GetItems()));
         }
 
         [EventPublication("PublishOpenWindowNames", PublicationScope.Global)]
@@ -430,7 +430,7 @@ namespace GalnoNex.DataLoggingModule
             NewDataLogWorkItem window = WorkItem.Items.Get<NewDataLogWorkItem>(e.Data);
             if (window != null) window.Show(WorkItem.Workspaces["MainWorkspace"]);
             else foreach (IDataLog log in dataLogs)
-                    if (log.WorkItemIdentifier == e.Data || "EditLog-" + log.Name == e.Data) d_EditItem(sender, new DataEventArgs<IListBoxItem>(log));
+                    if (log.WorkItemIdentifier == e.Data || "EditLog-" + log.Name == e.Data) logWindow_EditItem(sender, new DataEventArgs<IListBoxItem>(log));
         }
     }
 }
