@@ -19,7 +19,7 @@ namespace GalnoNex.DataLoggingModule
     {
         private List<ToolStripStatusLabel> logging;
         private ListDockableWindow logWindow;
-        private ToolStripMenuItem t;
+        private ToolStripMenuItem viewMenuItem;
         private byte[] window_guid;
 
         [EventPublication("LoadLayout", PublicationScope.Global)]
@@ -110,13 +110,13 @@ namespace GalnoNex.DataLoggingModule
             logWindow.RemoveItem += new EventHandler<DataEventArgs<IListBoxItem>>(logWindow_RemoveItem);
             logWindow.Closing += new TD.SandDock.DockControlClosingEventHandler(logWindow_Closing);
             ToolStripButton start = logWindow.AddMenuItem((Image)Properties.Resources.clock, "Start/Stop");
-            start.Click += new EventHandler(b_Click);
+            start.Click += new EventHandler(start_Click);
             ToolStripButton open = logWindow.AddMenuItem((Image)Properties.Resources.folder, "Open Folder");
-            open.Click += new EventHandler(c_Click);
-            t = AddViewMenuItem("Data Logs", CheckState.Checked);
-            t.Click += new EventHandler(t_Click);
+            open.Click += new EventHandler(open_Click);
+            viewMenuItem = AddViewMenuItem("Data Logs", CheckState.Checked);
+            viewMenuItem.Click += new EventHandler(viewMenuItem_Click);
             if (LoadLayout != null) LoadLayout(this, new DataEventArgs<string>(""));
-            if (!logWindow.IsDocked && !logWindow.IsFloating) t.CheckState = CheckState.Unchecked;
+            if (!logWindow.IsDocked && !logWindow.IsFloating) viewMenuItem.CheckState = CheckState.Unchecked;
             RegisterLogs(logWindow);
 
             //wire logs
@@ -140,7 +140,7 @@ namespace GalnoNex.DataLoggingModule
             }
         }
 
-        private void c_Click(object sender, EventArgs e)
+        private void open_Click(object sender, EventArgs e)
         {
             if (logWindow.SelectedItem != null)
             {
@@ -157,7 +157,7 @@ namespace GalnoNex.DataLoggingModule
             }
         }
 
-        private void b_Click(object sender, EventArgs e)
+        private void start_Click(object sender, EventArgs e)
         {
             try
             {
@@ -174,23 +174,23 @@ namespace GalnoNex.DataLoggingModule
             }
         }
 
-        private void t_Click(object sender, EventArgs e)
+        private void viewMenuItem_Click(object sender, EventArgs e)
         {
-            if (t.Checked)
+            if (viewMenuItem.Checked)
             {
                 logWindow.Close();
-                t.Checked = false;
+                viewMenuItem.Checked = false;
             }
             else
             {
                 logWindow.Open();
-                t.Checked = true;
+                viewMenuItem.Checked = true;
             }
         }
 
         private void logWindow_Closing(object sender, TD.SandDock.DockControlClosingEventArgs e)
         {
-            t.Checked = false;
+            viewMenuItem.Checked = false;
         }
 
         private void RootWorkItem_Terminating(object sender, EventArgs e)
@@ -202,8 +202,8 @@ namespace GalnoNex.DataLoggingModule
                 {
                     System.Diagnostics.Trace.WriteLine("Unwiring " + dataLog.Name + ".");
                     dataLog.StopLogging();
-                    dataLog.StartedLogging -= new EventHandler<DataEventArgs<string>>(t_StartedLogging);
-                    dataLog.StoppedLogging -= new EventHandler<DataEventArgs<string>>(t_StoppedLogging);
+                    dataLog.StartedLogging -= new EventHandler<DataEventArgs<string>>(log_StartedLogging);
+                    dataLog.StoppedLogging -= new EventHandler<DataEventArgs<string>>(log_StoppedLogging);
                     foreach (LogDataHolder source in dataLog.GetDataSources())
                     {
                         source.Unbind();
@@ -267,10 +267,10 @@ namespace GalnoNex.DataLoggingModule
                 {
                     System.Diagnostics.Trace.WriteLine("Registering log " + log.Name);
                     RegisterListItem(log, window);
-                    log.StartedLogging -= new EventHandler<DataEventArgs<string>>(t_StartedLogging);
-                    log.StoppedLogging -= new EventHandler<DataEventArgs<string>>(t_StoppedLogging);
-                    log.StartedLogging += new EventHandler<DataEventArgs<string>>(t_StartedLogging);
-                    log.StoppedLogging += new EventHandler<DataEventArgs<string>>(t_StoppedLogging);
+                    log.StartedLogging -= new EventHandler<DataEventArgs<string>>(log_StartedLogging);
+                    log.StoppedLogging -= new EventHandler<DataEventArgs<string>>(log_StoppedLogging);
+                    log.StartedLogging += new EventHandler<DataEventArgs<string>>(log_StartedLogging);
+                    log.StoppedLogging += new EventHandler<DataEventArgs<string>>(log_StoppedLogging);
                 }
                 catch (Exception er)
                 {
@@ -279,7 +279,7 @@ namespace GalnoNex.DataLoggingModule
             }
         }
 
-        private void t_StoppedLogging(object sender, DataEventArgs<string> e)
+        private void log_StoppedLogging(object sender, DataEventArgs<string> e)
         {
             foreach (ToolStripStatusLabel label in logging)
             {
@@ -292,7 +292,7 @@ namespace GalnoNex.DataLoggingModule
             }
         }
 
-        private void t_StartedLogging(object sender, DataEventArgs<string> e)
+        private void log_StartedLogging(object sender, DataEventArgs<string> e)
         {
             ToolStripStatusLabel label = new ToolStripStatusLabel("Logging " + e.Data);
             label.Tag = (IDataLog)sender;
