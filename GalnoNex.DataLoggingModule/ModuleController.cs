@@ -58,10 +58,10 @@ namespace GalnoNex.DataLoggingModule
                 if (File.Exists(Application.StartupPath + @"\state\text_data_logs.xml"))
                 {
                     XmlSerializer xml = new XmlSerializer(typeof(List<TextDataLog>));
-                    List<TextDataLog> wcache_items;
+                    List<TextDataLog> logs;
                     using (FileStream fs = new FileStream(Application.StartupPath + @"\state\text_data_logs.xml", FileMode.Open))
-                        wcache_items = (List<TextDataLog>)xml.Deserialize(new System.Xml.XmlTextReader(fs) { WhitespaceHandling = System.Xml.WhitespaceHandling.All });
-                    foreach (TextDataLog wcache_item in wcache_items) dataLogs.Add(wcache_item);
+                        logs = (List<TextDataLog>)xml.Deserialize(new System.Xml.XmlTextReader(fs) { WhitespaceHandling = System.Xml.WhitespaceHandling.All });
+                    foreach (TextDataLog log in logs) dataLogs.Add(log);
                 }
             }
             catch (Exception er)
@@ -73,10 +73,10 @@ namespace GalnoNex.DataLoggingModule
                 if (File.Exists(Application.StartupPath + @"\state\hybrid_data_logs.xml"))
                 {
                     XmlSerializer xml = new XmlSerializer(typeof(List<HybridDataLog>));
-                    List<HybridDataLog> wcache_items;
+                    List<HybridDataLog> logs;
                     using (FileStream fs = new FileStream(Application.StartupPath + @"\state\hybrid_data_logs.xml", FileMode.Open))
-                        wcache_items = (List<HybridDataLog>)xml.Deserialize(fs);
-                    foreach (HybridDataLog wcache_item in wcache_items) dataLogs.Add(wcache_item);
+                        logs = (List<HybridDataLog>)xml.Deserialize(fs);
+                    foreach (HybridDataLog log in logs) dataLogs.Add(log);
                 }
             }
             catch (Exception er)
@@ -88,10 +88,10 @@ namespace GalnoNex.DataLoggingModule
                 if (File.Exists(Application.StartupPath + @"\state\database_data_logs.xml"))
                 {
                     XmlSerializer xml = new XmlSerializer(typeof(List<DatabaseDataLog>));
-                    List<DatabaseDataLog> wcache_items;
+                    List<DatabaseDataLog> logs;
                     using (FileStream fs = new FileStream(Application.StartupPath + @"\state\database_data_logs.xml", FileMode.Open))
-                        wcache_items = (List<DatabaseDataLog>)xml.Deserialize(fs);
-                    foreach (DatabaseDataLog wcache_item in wcache_items) dataLogs.Add(wcache_item);
+                        logs = (List<DatabaseDataLog>)xml.Deserialize(fs);
+                    foreach (DatabaseDataLog log in logs) dataLogs.Add(log);
                 }
             }
             catch (Exception er)
@@ -216,13 +216,13 @@ namespace GalnoNex.DataLoggingModule
             }
             try
             {
-                List<TextDataLog> wcache_items = new List<TextDataLog>();
-                foreach (IDataLog wcache_item in dataLogs)
-                    if (wcache_item.GetType() == typeof(TextDataLog))
-                        wcache_items.Add((TextDataLog)wcache_item);
+                List<TextDataLog> logs = new List<TextDataLog>();
+                foreach (IDataLog log in dataLogs)
+                    if (log.GetType() == typeof(TextDataLog))
+                        logs.Add((TextDataLog)log);
                 XmlSerializer xml = new XmlSerializer(typeof(List<TextDataLog>));
                 using (Stream f = new FileStream(Application.StartupPath + @"\state\text_data_logs.xml", FileMode.Create))
-                    xml.Serialize(f, wcache_items);
+                    xml.Serialize(f, logs);
             }
             catch (Exception er)
             {
@@ -230,13 +230,13 @@ namespace GalnoNex.DataLoggingModule
             }
             try
             {
-                List<HybridDataLog> wcache_items = new List<HybridDataLog>();
-                foreach (IDataLog wcache_item in dataLogs)
-                    if (wcache_item.GetType() == typeof(HybridDataLog))
-                        wcache_items.Add((HybridDataLog)wcache_item);
+                List<HybridDataLog> logs = new List<HybridDataLog>();
+                foreach (IDataLog log in dataLogs)
+                    if (log.GetType() == typeof(HybridDataLog))
+                        logs.Add((HybridDataLog)log);
                 XmlSerializer xml = new XmlSerializer(typeof(List<HybridDataLog>));
                 using (Stream f = new FileStream(Application.StartupPath + @"\state\hybrid_data_logs.xml", FileMode.Create))
-                    xml.Serialize(f, wcache_items);
+                    xml.Serialize(f, logs);
             }
             catch (Exception er)
             {
@@ -244,13 +244,13 @@ namespace GalnoNex.DataLoggingModule
             }
             try
             {
-                List<DatabaseDataLog> wcache_items = new List<DatabaseDataLog>();
-                foreach (IDataLog wcache_item in dataLogs)
-                    if (wcache_item.GetType() == typeof(DatabaseDataLog))
-                        wcache_items.Add((DatabaseDataLog)wcache_item);
+                List<DatabaseDataLog> logs = new List<DatabaseDataLog>();
+                foreach (IDataLog log in dataLogs)
+                    if (log.GetType() == typeof(DatabaseDataLog))
+                        logs.Add((DatabaseDataLog)log);
                 XmlSerializer xml = new XmlSerializer(typeof(List<DatabaseDataLog>));
                 using (Stream f = new FileStream(Application.StartupPath + @"\state\database_data_logs.xml", FileMode.Create))
-                    xml.Serialize(f, wcache_items);
+                    xml.Serialize(f, logs);
             }
             catch (Exception er)
             {
