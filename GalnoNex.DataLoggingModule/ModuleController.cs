@@ -47,7 +47,7 @@ namespace GalnoNex.DataLoggingModule
         {
             logging = new List<ToolStripStatusLabel>();
             window_guid = new byte[16];
-            window_guid[15] = (byte)4;
+            window_guid[15] = 4;
         }
 
         public override void Run()
@@ -101,7 +101,7 @@ namespace GalnoNex.DataLoggingModule
             try { WorkItem.Load(); }
             catch { }
             WorkItem.Terminating += new EventHandler(RootWorkItem_Terminating);
-            logWindow = AddWindow("Data Logs", (Image)Properties.Resources.log1, new Guid(window_guid));
+            logWindow = AddWindow("Data Logs", Properties.Resources.log1, new Guid(window_guid));
             logWindow.RequestDraw += new EventHandler<DataEventArgs<DrawItemEventArgs>>(logWindow_RequestDraw);
             logWindow.DoubleClicked += new EventHandler<DataEventArgs<IListBoxItem>>(logWindow_DoubleClicked);
             logWindow.RefreshItems += new EventHandler<DataEventArgs<EventArgs>>(logWindow_RefreshItems);
@@ -109,9 +109,9 @@ namespace GalnoNex.DataLoggingModule
             logWindow.EditItem += new EventHandler<DataEventArgs<IListBoxItem>>(logWindow_EditItem);
             logWindow.RemoveItem += new EventHandler<DataEventArgs<IListBoxItem>>(logWindow_RemoveItem);
             logWindow.Closing += new TD.SandDock.DockControlClosingEventHandler(logWindow_Closing);
-            ToolStripButton start = logWindow.AddMenuItem((Image)Properties.Resources.clock, "Start/Stop");
+            ToolStripButton start = logWindow.AddMenuItem(Properties.Resources.clock, "Start/Stop");
             start.Click += new EventHandler(start_Click);
-            ToolStripButton open = logWindow.AddMenuItem((Image)Properties.Resources.folder, "Open Folder");
+            ToolStripButton open = logWindow.AddMenuItem(Properties.Resources.folder, "Open Folder");
             open.Click += new EventHandler(open_Click);
             viewMenuItem = AddViewMenuItem("Data Logs", CheckState.Checked);
             viewMenuItem.Click += new EventHandler(viewMenuItem_Click);
@@ -391,7 +391,6 @@ namespace GalnoNex.DataLoggingModule
                 try
                 {
                     IDataLog log = dataLogs[e.Data.Index];
-                    SizeF bmpSize = log.Icon.PhysicalDimension;
                     using (Image img = log.Icon.GetThumbnailImage(16, 16, null, IntPtr.Zero))
                     using (Font font = new Font(FontFamily.GenericSansSerif, 8, FontStyle.Regular))
                     using (SolidBrush brush = new SolidBrush(Color.Black))
@@ -410,7 +409,7 @@ namespace GalnoNex.DataLoggingModule
         [EventSubscription("RequestWindowNames", Thread = ThreadOption.UserInterface)]
         public void GetWindowNames(object sender, DataEventArgs<string> e)
         {
-            if (PublishWindowNames != null) PublishWindowNames(this, new DataEventArgs<List<IListBoxItem>>((List<IListBoxItem>)logWindow.GetItems()));
+            if (PublishWindowNames != null) PublishWindowNames(this, new DataEventArgs<List<IListBoxItem>>(logWindow.GetItems()));
         }
 
         [EventPublication("PublishOpenWindowNames", PublicationScope.Global)]
