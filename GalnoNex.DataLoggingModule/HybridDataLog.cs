@@ -222,17 +222,17 @@ namespace GalnoNex.DataLoggingModule
                 _internalCommand.ExecuteNonQuery();
             }
 
-            XmlSerializer r = new XmlSerializer(typeof(DatabaseFieldList));
-            TextReader q = new StreamReader(System.Windows.Forms.Application.StartupPath + @"\support files\database\FieldMap.xml");
+            XmlSerializer serializer = new XmlSerializer(typeof(DatabaseFieldList));
+            TextReader reader = new StreamReader(System.Windows.Forms.Application.StartupPath + @"\support files\database\FieldMap.xml");
             try
             {
-                _fields = (DatabaseFieldList)r.Deserialize(q);
-                q.Close();
+                _fields = (DatabaseFieldList)serializer.Deserialize(reader);
+                reader.Close();
             }
             catch
             {
                 LogTemp("Unable to deserialize the fields.");
-                q.Close();
+                reader.Close();
 
                 //Shell fields:
                 _fields = new DatabaseFieldList();
@@ -247,9 +247,9 @@ namespace GalnoNex.DataLoggingModule
                 _fields.Add(new DatabaseField("LogDate", "'"));
                 _fields.Add(new DatabaseField("LogTime", "'"));
 
-                TextWriter shelld = new StreamWriter(System.Windows.Forms.Application.StartupPath + @"\support files\database\FieldMap.xml");
-                r.Serialize(shelld, _fields);
-                shelld.Close();
+                TextWriter writer = new StreamWriter(System.Windows.Forms.Application.StartupPath + @"\support files\database\FieldMap.xml");
+                serializer.Serialize(writer, _fields);
+                writer.Close();
             }
 
             _isLogging = true;
