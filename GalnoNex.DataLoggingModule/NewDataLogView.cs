@@ -160,7 +160,7 @@ namespace GalnoNex.DataLoggingModule
         }
         #endregion
 
-        private void comboBox4_SelectedIndexChanged(object sender, EventArgs e)
+        private void FileTypeCombo_SelectedIndexChanged(object sender, EventArgs e)
         {
             if (FileTypeCombo.SelectedIndex == 0)
             {
@@ -216,7 +216,7 @@ namespace GalnoNex.DataLoggingModule
             }
 
         }
-        private void CapPath_TextChanged(object sender, EventArgs e)
+        private void PathText_TextChanged(object sender, EventArgs e)
         {
             if (PathText.Text.IndexOfAny(Path.GetInvalidPathChars()) != -1)
             {
@@ -231,7 +231,7 @@ namespace GalnoNex.DataLoggingModule
             if (browser.ShowDialog() == DialogResult.OK) PathText.Text = browser.DirectoryPath;
         }
 
-        private void textBox11_TextChanged(object sender, EventArgs e)
+        private void FileNameText_TextChanged(object sender, EventArgs e)
         {
             if (FileNameText.Text.IndexOfAny(Path.GetInvalidFileNameChars()) != -1)
             {
@@ -447,7 +447,7 @@ namespace GalnoNex.DataLoggingModule
             }
         }
 
-        private void radioButton9_CheckedChanged(object sender, EventArgs e)
+        private void StartManual_CheckedChanged(object sender, EventArgs e)
         {
             StopAlarmPanel.Enabled = false;
             StartSchedPanel.Enabled = false;
@@ -1094,7 +1094,7 @@ namespace GalnoNex.DataLoggingModule
             this.FileTypeCombo.Size = new System.Drawing.Size(275, 21);
             this.FileTypeCombo.TabIndex = 1;
             this.FileTypeCombo.Text = "Text File (.txt)";
-            this.FileTypeCombo.SelectedIndexChanged += new System.EventHandler(this.comboBox4_SelectedIndexChanged);
+            this.FileTypeCombo.SelectedIndexChanged += new System.EventHandler(this.FileTypeCombo_SelectedIndexChanged);
             // 
             // FileGroup
             // 
@@ -1127,7 +1127,7 @@ namespace GalnoNex.DataLoggingModule
             this.FileNameText.Name = "FileNameText";
             this.FileNameText.Size = new System.Drawing.Size(275, 20);
             this.FileNameText.TabIndex = 7;
-            this.FileNameText.TextChanged += new System.EventHandler(this.textBox11_TextChanged);
+            this.FileNameText.TextChanged += new System.EventHandler(this.FileNameText_TextChanged);
             // 
             // label16
             // 
@@ -1248,7 +1248,7 @@ namespace GalnoNex.DataLoggingModule
             this.PathText.Name = "PathText";
             this.PathText.Size = new System.Drawing.Size(276, 20);
             this.PathText.TabIndex = 6;
-            this.PathText.TextChanged += new System.EventHandler(this.CapPath_TextChanged);
+            this.PathText.TextChanged += new System.EventHandler(this.PathText_TextChanged);
             // 
             // BrowseButton
             // 
@@ -2037,7 +2037,7 @@ namespace GalnoNex.DataLoggingModule
             this.StartManual.TabStop = true;
             this.StartManual.Text = "Manually start/stop";
             this.StartManual.UseVisualStyleBackColor = true;
-            this.StartManual.CheckedChanged += new System.EventHandler(this.radioButton9_CheckedChanged);
+            this.StartManual.CheckedChanged += new System.EventHandler(this.StartManual_CheckedChanged);
             // 
             // button3
             // 
