@@ -441,12 +441,12 @@ namespace GalnoNex.DataLoggingModule
         #endregion
         #region Constructors
         /// <summary>
-        /// Every holder gets this internal list: default(ParameterType) followed by six measured
+        /// Every holder gets this internal list: DeviceStatus followed by six measured
         /// quantities.
         /// </summary>
         public DatabaseDataLog()
         {
-            _internalParams = new ParameterTypeList(new ParameterType[] { default(ParameterType), ParameterType.Pressure, ParameterType.Temperature, 
+            _internalParams = new ParameterTypeList(new ParameterType[] { ParameterType.DeviceStatus, ParameterType.Pressure, ParameterType.Temperature, 
                 ParameterType.VolumetricFlow, ParameterType.MassFlow, ParameterType.Totalizer, ParameterType.SetPoint });
             _holders = new List<LogDataHolder>();
         }
