@@ -269,7 +269,7 @@ namespace GalnoNex.DataLoggingModule
                 // INTO T (DeviceName, Pressure)  VALUES( ?, ?) ".
                 string[] data = e.Data.Split('|');
                 string queryString = "INSERT INTO " + databaseTable + " (";
-                string queryString2 = "VALUES( ";
+                string valuesString = "VALUES( ";
                 // ODBC binds ? markers by position, so parameters are added in column order and
                 // their names serve only as labels.
                 _internalCommand.Parameters.Clear();
@@ -278,7 +278,7 @@ namespace GalnoNex.DataLoggingModule
                     if (data[i].Length > 0)
                     {
                         queryString += _fields[i].fieldName + ", ";
-                        queryString2 += "?, ";
+                        valuesString += "?, ";
                         _internalCommand.Parameters.AddWithValue(_fields[i].fieldName, data[i]);
                     }
                 }
@@ -286,9 +286,9 @@ namespace GalnoNex.DataLoggingModule
                 // closed.
                 queryString = queryString.Substring(0, queryString.Length - 2);
                 queryString += ") ";
-                queryString2 = queryString2.Substring(0, queryString2.Length - 2);
-                queryString2 += ") ";
-                _internalCommand.CommandText = queryString + " " + queryString2;
+                valuesString = valuesString.Substring(0, valuesString.Length - 2);
+                valuesString += ") ";
+                _internalCommand.CommandText = queryString + " " + valuesString;
                 try
                 {
                     _internalCommand.ExecuteNonQuery();
