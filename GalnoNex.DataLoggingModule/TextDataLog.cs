@@ -93,7 +93,7 @@ namespace GalnoNex.DataLoggingModule
                 if (!(string.IsNullOrEmpty(_eol)))
                 {
                     foreach (char c in _eol)
-                        lst.Add((int)c);
+                        lst.Add(c);
                 }
                 _EOLCharacters = lst;
                 return lst;
@@ -280,8 +280,7 @@ namespace GalnoNex.DataLoggingModule
                             // Rows arrive pipe-separated, so with a comma delimiter "A|1.5|2.0"
                             // becomes "A,1.5,2.0" plus the line end; flushing after each row puts it
                             // on disk at once.
-                            string str = e.Data.Replace("|", _delimiter) + _eol;
-                            _fileWriter.Write(str);
+                            _fileWriter.Write(e.Data.Replace("|", _delimiter) + _eol);
                             _fileWriter.Flush();
                         }
                     }
