@@ -323,7 +323,7 @@ namespace GalnoNex.DataLoggingModule
         }
 
         [EventSubscription("RefreshItems", Thread = ThreadOption.UserInterface)]
-        public void refresh_devices(object sender, DataEventArgs<string> e)
+        public void refresh_logs(object sender, DataEventArgs<string> e)
         {
             logWindow_RefreshItems(sender, new DataEventArgs<EventArgs>(new EventArgs()));
         }
