@@ -290,50 +290,50 @@ namespace GalnoNex.DataLoggingModule
 
         private void deviceCombo_SelectedIndexChanged(object sender, EventArgs e)
         {
-            IDevice c = (IDevice)deviceCombo.SelectedItem;
-            if(c.MeasuredParameters.FindByType(ParameterType.Pressure) == null)
+            IDevice device = (IDevice)deviceCombo.SelectedItem;
+            if(device.MeasuredParameters.FindByType(ParameterType.Pressure) == null)
             {
                 DataPressure.Checked = false;
                 DataPressure.Enabled = false;
             }
             else DataPressure.Enabled = true;
 
-            if (c.MeasuredParameters.FindByType(ParameterType.Temperature) == null)
+            if (device.MeasuredParameters.FindByType(ParameterType.Temperature) == null)
             {
                 DataTemperature.Checked = false;
                 DataTemperature.Enabled = false;
             }
             else DataTemperature.Enabled = true;
 
-            if (c.MeasuredParameters.FindByType(ParameterType.VolumetricFlow) == null)
+            if (device.MeasuredParameters.FindByType(ParameterType.VolumetricFlow) == null)
             {
                 DataVolumetric.Checked = false;
                 DataVolumetric.Enabled = false;
             }
             else DataVolumetric.Enabled = true;
 
-            if (c.MeasuredParameters.FindByType(ParameterType.MassFlow) == null)
+            if (device.MeasuredParameters.FindByType(ParameterType.MassFlow) == null)
             {
                 DataMass.Checked = false;
                 DataMass.Enabled = false;
             }
             else DataMass.Enabled = true;
 
-            if (c.MeasuredParameters.FindByType(ParameterType.SetPoint) == null)
+            if (device.MeasuredParameters.FindByType(ParameterType.SetPoint) == null)
             {
                 DataSetPoint.Checked = false;
                 DataSetPoint.Enabled = false;
             }
             else DataSetPoint.Enabled = true;
 
-            if (c.MeasuredParameters.FindByType(ParameterType.Totalizer) == null)
+            if (device.MeasuredParameters.FindByType(ParameterType.Totalizer) == null)
             {
                 DataTotalizer.Checked = false;
                 DataTotalizer.Enabled = false;
             }
             else DataTotalizer.Enabled = true;
 
-            if (c.MeasuredParameters.FindByType(ParameterType.Gas) == null)
+            if (device.MeasuredParameters.FindByType(ParameterType.Gas) == null)
             {
                 DataGas.Checked = false;
                 DataGas.Enabled = false;
@@ -386,13 +386,13 @@ namespace GalnoNex.DataLoggingModule
                 s = s + ",Date,Time";
                 if (s.Length > 0) s = s.Substring(1);
 
-                IDevice c = (IDevice)deviceCombo.SelectedItem;
+                IDevice device = (IDevice)deviceCombo.SelectedItem;
 
                 ListViewItem i = new ListViewItem();
-                i.SubItems[0] = new ListViewItem.ListViewSubItem(i, c.ToString());
+                i.SubItems[0] = new ListViewItem.ListViewSubItem(i, device.ToString());
                 i.SubItems.Add(new ListViewItem.ListViewSubItem(i, s));
                 i.SubItems[1].Tag = l; //tag paramter list to the new row
-                i.Tag = c; //tag device to the new row
+                i.Tag = device; //tag device to the new row
 
                 listView1.Items.Add(i);
             }
