@@ -17,8 +17,8 @@ namespace GalnoNex.ScriptingModule
     public class ModuleController : LauncherWorkItemController
     {
         private static readonly string scriptsFile = Path.Combine(Path.Combine(Application.StartupPath, "state"), "scripts.xml");
-        private ListDockableWindow d;
-        private ToolStripMenuItem t;
+        private ListDockableWindow scriptsWindow;
+        private ToolStripMenuItem scriptsMenuItem;
 
         private List<Script> Scripts
         {
@@ -45,16 +45,16 @@ namespace GalnoNex.ScriptingModule
             WorkItem.Terminating += new EventHandler(WorkItem_Terminating);
             byte[] window_guid = new byte[16];
             window_guid[15] = (byte)5;
-            d = AddWindow("Scripts", (Image)Properties.Resources.script, new Guid(window_guid));
-            d.DoubleClicked += new EventHandler<DataEventArgs<IListBoxItem>>(d_DoubleClicked);
-            d.RefreshItems += new EventHandler<DataEventArgs<EventArgs>>(d_RefreshItems);
-            d.NewItem += new EventHandler<DataEventArgs<EventArgs>>(d_NewItem);
-            d.EditItem += new EventHandler<DataEventArgs<IListBoxItem>>(d_EditItem);
-            d.RemoveItem += new EventHandler<DataEventArgs<IListBoxItem>>(d_RemoveItem);
-            d.Closing += new TD.SandDock.DockControlClosingEventHandler(d_Closing);
-            t = AddViewMenuItem("Scripts", CheckState.Checked);
-            t.Click += new EventHandler(t_Click);
-            if (!d.IsDocked && !d.IsFloating) t.CheckState = CheckState.Unchecked;
+            scriptsWindow = AddWindow("Scripts", (Image)Properties.Resources.script, new Guid(window_guid));
+            scriptsWindow.DoubleClicked += new EventHandler<DataEventArgs<IListBoxItem>>(scriptsWindow_DoubleClicked);
+            scriptsWindow.RefreshItems += new EventHandler<DataEventArgs<EventArgs>>(scriptsWindow_RefreshItems);
+            scriptsWindow.NewItem += new EventHandler<DataEventArgs<EventArgs>>(scriptsWindow_NewItem);
+            scriptsWindow.EditItem += new EventHandler<DataEventArgs<IListBoxItem>>(scriptsWindow_EditItem);
+            scriptsWindow.RemoveItem += new EventHandler<DataEventArgs<IListBoxItem>>(scriptsWindow_RemoveItem);
+            scriptsWindow.Closing += new TD.SandDock.DockControlClosingEventHandler(scriptsWindow_Closing);
+            scriptsMenuItem = AddViewMenuItem("Scripts", CheckState.Checked);
+            scriptsMenuItem.Click += new EventHandler(scriptsMenuItem_Click);
+            if (!scriptsWindow.IsDocked && !scriptsWindow.IsFloating) scriptsMenuItem.CheckState = CheckState.Unchecked;
             RegisterScripts();
         }
 
@@ -76,28 +76,28 @@ namespace GalnoNex.ScriptingModule
 
         private void RegisterScripts()
         {
-            foreach (Script script in Scripts) RegisterListItem(script, d);
+            foreach (Script script in Scripts) RegisterListItem(script, scriptsWindow);
         }
 
-        private void t_Click(object sender, EventArgs e)
+        private void scriptsMenuItem_Click(object sender, EventArgs e)
         {
-            if (t.Checked) d.Close();
-            else d.Open();
-            t.Checked = d.IsOpen;
+            if (scriptsMenuItem.Checked) scriptsWindow.Close();
+            else scriptsWindow.Open();
+            scriptsMenuItem.Checked = scriptsWindow.IsOpen;
         }
 
-        private void d_Closing(object sender, TD.SandDock.DockControlClosingEventArgs e)
+        private void scriptsWindow_Closing(object sender, TD.SandDock.DockControlClosingEventArgs e)
         {
-            t.Checked = false;
+            scriptsMenuItem.Checked = false;
         }
 
-        private void d_NewItem(object sender, DataEventArgs<EventArgs> e)
+        private void scriptsWindow_NewItem(object sender, DataEventArgs<EventArgs> e)
         {
             NewScriptWorkItem wi = WorkItem.Items.Get<NewScriptWorkItem>("NewScript") ?? WorkItem.Items.AddNew<NewScriptWorkItem>("NewScript");
             wi.Show(WorkItem.Workspaces["MainWorkspace"]);
         }
 
-        private void d_EditItem(object sender, DataEventArgs<IListBoxItem> e)
+        private void scriptsWindow_EditItem(object sender, DataEventArgs<IListBoxItem> e)
         {
             Script script = (Script)e.Data;
             NewScriptWorkItem wi = WorkItem.Items.Get<NewScriptWorkItem>("EditScript-" + script.Name) ?? WorkItem.Items.AddNew<NewScriptWorkItem>("EditScript-" + script.Name);
@@ -105,7 +105,7 @@ namespace GalnoNex.ScriptingModule
             wi.Show(WorkItem.Workspaces["MainWorkspace"]);
         }
 
-        private void d_DoubleClicked(object sender, DataEventArgs<IListBoxItem> e)
+        private void scriptsWindow_DoubleClicked(object sender, DataEventArgs<IListBoxItem> e)
         {
             Script script = (Script)e.Data;
             ScriptWorkItem wi = WorkItem.Items.Get<ScriptWorkItem>(script.WorkItemIdentifier) ?? WorkItem.Items.AddNew<ScriptWorkItem>(script.WorkItemIdentifier);
@@ -113,7 +113,7 @@ namespace GalnoNex.ScriptingModule
             wi.Show(WorkItem.Workspaces["MainWorkspace"]);
         }
 
-        private void d_RemoveItem(object sender, DataEventArgs<IListBoxItem> e)
+        private void scriptsWindow_RemoveItem(object sender, DataEventArgs<IListBoxItem> e)
         {
             Script script = e.Data as Script;
             if (script == null || !Scripts.Contains(script)) return;
@@ -122,18 +122,18 @@ namespace GalnoNex.ScriptingModule
             NewScriptWorkItem editwi = WorkItem.Items.Get<NewScriptWorkItem>("EditScript-" + script.Name);
             if (editwi != null) editwi.Terminate();
             Scripts.Remove(script);
-            d_RefreshItems(sender, new DataEventArgs<EventArgs>(EventArgs.Empty));
+            scriptsWindow_RefreshItems(sender, new DataEventArgs<EventArgs>(EventArgs.Empty));
         }
 
         [EventSubscription("RefreshItems", Thread = ThreadOption.UserInterface)]
         public void refresh_scripts(object sender, DataEventArgs<string> e)
         {
-            d_RefreshItems(sender, new DataEventArgs<EventArgs>(EventArgs.Empty));
+            scriptsWindow_RefreshItems(sender, new DataEventArgs<EventArgs>(EventArgs.Empty));
         }
 
-        private void d_RefreshItems(object sender, DataEventArgs<EventArgs> e)
+        private void scriptsWindow_RefreshItems(object sender, DataEventArgs<EventArgs> e)
         {
-            d.ClearItems();
+            scriptsWindow.ClearItems();
             RegisterScripts();
         }
     }
