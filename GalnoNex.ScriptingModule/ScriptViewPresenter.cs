@@ -22,7 +22,7 @@ namespace GalnoNex.ScriptingModule
     public class ScriptViewPresenter : Presenter<IScriptView>, IProvideDevices
     {
         #region Fields
-        Thread t;
+        Thread scriptRunThread;
        
         #endregion
 
@@ -65,9 +65,9 @@ namespace GalnoNex.ScriptingModule
                 try
                 {
                     // no need to have two scripts running
-                    if (t != null && t.IsAlive)
+                    if (scriptRunThread != null && scriptRunThread.IsAlive)
                         return;
-                    t = new Thread(new ThreadStart(holder.RunScript));
+                    scriptRunThread = new Thread(new ThreadStart(holder.RunScript));
                     toLoad = "function Wait(n){\r\n                    x = n;\r\n                    while(x > 0)\r\n                    {\r\n                        if(x<100){\r\n                            Sleep(x);\r\n                            x = 0;\r\n                        }\r\n                        else{\r\n                            Sleep(100);\r\n                            x = x - 100;\r\n                        }\r\n                        DoEvents();\r\n                    }\r\n                     }\r\n                    ";
                     LogPath = ((Script)WorkItem.State["Script"]).LogName;
                     if (LogPath.Length > 0) toRun += "Log.Close();";
@@ -116,7 +116,7 @@ namespace GalnoNex.ScriptingModule
                     holder.exiting = false;
                     Info.Cancel = false;
 
-                    t.Start();
+                    scriptRunThread.Start();
                 }
                 catch (Exception ex)
                 {
@@ -147,10 +147,10 @@ namespace GalnoNex.ScriptingModule
             try
             {
                 Info.Cancel = true;
-                if (t.IsAlive)
+                if (scriptRunThread.IsAlive)
                 {
-                    t.Abort();
-                    while (t.IsAlive)
+                    scriptRunThread.Abort();
+                    while (scriptRunThread.IsAlive)
                     {
                         output.AppendText("Waiting...\r\n");
                         Thread.Sleep(1000);
