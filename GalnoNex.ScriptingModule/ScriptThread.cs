@@ -10,13 +10,13 @@ namespace GalnoNex.ScriptingModule
     public class ScriptThread 
     {
     
-        public ScriptDotNet.Script s;
+        public ScriptDotNet.Script script;
 
         public void RunScript()
         {
             try
             {
-                s.Execute();
+                script.Execute();
             }
             catch
             {

@@ -110,7 +110,7 @@ namespace GalnoNex.ScriptingModule
                     s.AddType("MessageBox", typeof(System.Windows.Forms.MessageBox));
                     s.AddBuildInObject(typeof(System.Threading.Thread));
                     s.AddBuildInObject(typeof(System.Windows.Forms.Application));
-                    holder.s = s;
+                    holder.script = s;
                     holder.commands = toLoad + toRun;
                     //end
                     holder.exiting = false;
