@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using System.Xml.Serialization;
@@ -44,8 +43,8 @@ namespace GalnoNex.ScriptingModule
             }
             WorkItem.Terminating += new EventHandler(WorkItem_Terminating);
             byte[] window_guid = new byte[16];
-            window_guid[15] = (byte)5;
-            scriptsWindow = AddWindow("Scripts", (Image)Properties.Resources.script, new Guid(window_guid));
+            window_guid[15] = 5;
+            scriptsWindow = AddWindow("Scripts", Properties.Resources.script, new Guid(window_guid));
             scriptsWindow.DoubleClicked += new EventHandler<DataEventArgs<IListBoxItem>>(scriptsWindow_DoubleClicked);
             scriptsWindow.RefreshItems += new EventHandler<DataEventArgs<EventArgs>>(scriptsWindow_RefreshItems);
             scriptsWindow.NewItem += new EventHandler<DataEventArgs<EventArgs>>(scriptsWindow_NewItem);

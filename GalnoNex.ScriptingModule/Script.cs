@@ -98,7 +98,7 @@ namespace GalnoNex.ScriptingModule
         {
             Commands = new ScriptCommandList();
             Loops = 0;
-            LoopWaitTime = (double)0;
+            LoopWaitTime = 0;
             LastLocation = new Point(0, 0);
             LogName = string.Empty;
         }

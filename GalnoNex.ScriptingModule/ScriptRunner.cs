@@ -321,7 +321,7 @@ namespace GalnoNex.ScriptingModule
                             FileWriter.Close();
                             FileWriter = new StreamWriter(logFileName, true);
                         }
-                        Thread.Sleep((int)10);
+                        Thread.Sleep(10);
                     }
                 }
 
@@ -410,7 +410,7 @@ namespace GalnoNex.ScriptingModule
                         // own cancel check.
                         if (CancelScript)
                             return;
-                        Thread.Sleep((int)0);
+                        Thread.Sleep(0);
                     }
 
                     NextCommandIndex++;
