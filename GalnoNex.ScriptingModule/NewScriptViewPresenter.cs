@@ -84,8 +84,7 @@ namespace GalnoNex.ScriptingModule
 
         public Script GetTargetScript()
         {
-            Script s = (Script)this.WorkItem.State["TargetScript"];
-            return s;
+            return (Script)this.WorkItem.State["TargetScript"];
         }
 
         public List<IDevice> GetDevices()
@@ -96,8 +95,7 @@ namespace GalnoNex.ScriptingModule
         public IDevice FindDevice(string WI)
         {
             IDeviceList deviceList = new IDeviceList((List<IDevice>)this.WorkItem.RootWorkItem.State["Devices"]);
-            IDevice dev = deviceList.FindByWorkItemIdentifier(WI);
-            return dev;
+            return deviceList.FindByWorkItemIdentifier(WI);
         }
 
         public List<KeyValuePair<string, string>> GetRegisteredObjects()

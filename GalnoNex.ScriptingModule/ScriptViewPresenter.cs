@@ -102,9 +102,7 @@ namespace GalnoNex.ScriptingModule
                     {
                         s.AddObject(d.WorkItemIdentifier.Replace('@', '_'), d);
                     }
-                    RichTextOutput r = new RichTextOutput((RichTextBox)output);
-
-                    s.AddObject("Output", r);
+                    s.AddObject("Output", new RichTextOutput((RichTextBox)output));
                     s.AddObject("Info", Info);
 
                     s.AddType("MessageBox", typeof(System.Windows.Forms.MessageBox));
@@ -135,8 +133,7 @@ namespace GalnoNex.ScriptingModule
         public IDevice FindDevice(String WI)
         {
             IDeviceList loadedDevices = new IDeviceList((List<IDevice>)WorkItem.RootWorkItem.State["Devices"]);
-            IDevice dev = loadedDevices.FindByWorkItemIdentifier(WI);
-            return dev;
+            return loadedDevices.FindByWorkItemIdentifier(WI);
         }
 
         /// <summary>
