@@ -27,12 +27,12 @@ namespace GalnoNex.ScriptingModule
             this.CloseView();
         }
 
-        public void SaveScript(Script s, Form owner)
+        public void SaveScript(Script script, Form owner)
         {
             Script targetScript = (Script)this.WorkItem.State["TargetScript"];
             if (targetScript != null)
                 ((List<Script>)this.WorkItem.Parent.State["Scripts"]).Remove(targetScript);
-            ((List<Script>)this.WorkItem.Parent.State["Scripts"]).Add(s);
+            ((List<Script>)this.WorkItem.Parent.State["Scripts"]).Add(script);
             if (RefreshItems != null)
                 RefreshItems(this, new DataEventArgs<string>(""));
             this.CloseView();
@@ -100,13 +100,13 @@ namespace GalnoNex.ScriptingModule
 
         public List<KeyValuePair<string, string>> GetRegisteredObjects()
         {
-            List<KeyValuePair<string, string>> kvp = new List<KeyValuePair<string, string>>();
-            List<IDevice> devs = ((List<IDevice>)this.WorkItem.RootWorkItem.State["Devices"]);
-            foreach (IDevice dev in devs)
+            List<KeyValuePair<string, string>> registeredObjects = new List<KeyValuePair<string, string>>();
+            List<IDevice> devices = ((List<IDevice>)this.WorkItem.RootWorkItem.State["Devices"]);
+            foreach (IDevice device in devices)
             {
-                kvp.Add(new KeyValuePair<string, string>(dev.Name, dev.WorkItemIdentifier.Replace('@', '_')));
+                registeredObjects.Add(new KeyValuePair<string, string>(device.Name, device.WorkItemIdentifier.Replace('@', '_')));
             }
-            return kvp;
+            return registeredObjects;
         }
 
         public string TranslateCommand(string device, string command)
