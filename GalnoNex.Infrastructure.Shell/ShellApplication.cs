@@ -255,19 +255,18 @@ namespace GalnoNex.Infrastructure.Shell
                     {
                         if (portName.StartsWith("COM"))
                         {
-                            int i = -1;
+                            int portNumber = -1;
 
-                            if (!int.TryParse(portName.Replace("COM", ""), out i))
+                            if (!int.TryParse(portName.Replace("COM", ""), out portNumber))
                                 Trace.WriteLine("Unable to load " + portName);
                             else
                             {
-                                int _int = i;
                                 string desc = "";
 
                                 Splash.SetStatus("Checking " + portName);
 
-                                if (dictBuff.ContainsKey(_int))
-                                    desc = dictBuff[_int];
+                                if (dictBuff.ContainsKey(portNumber))
+                                    desc = dictBuff[portNumber];
                                 else
                                 {
                                     try
@@ -293,9 +292,9 @@ namespace GalnoNex.Infrastructure.Shell
                                     if (desc == null || desc.Length == 0)
                                         desc = portName;
 
-                                    Trace.WriteLine("Adding " + _int + " (" + desc + ")");
+                                    Trace.WriteLine("Adding " + portNumber + " (" + desc + ")");
 
-                                    dictBuff.Add(_int, desc);
+                                    dictBuff.Add(portNumber, desc);
                                 }
                             }
                         }
