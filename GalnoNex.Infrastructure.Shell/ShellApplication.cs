@@ -246,10 +246,10 @@ namespace GalnoNex.Infrastructure.Shell
                     string[] serialPortList = SerialPort.GetPortNames();
                     Array.Sort(serialPortList);
 
-                    Dictionary<int, string> dictBuff = (Dictionary<int, string>)RootWorkItem.State["PortNames"];
+                    Dictionary<int, string> portNames = (Dictionary<int, string>)RootWorkItem.State["PortNames"];
 
-                    if (dictBuff == null)
-                        dictBuff = new Dictionary<int, string>();
+                    if (portNames == null)
+                        portNames = new Dictionary<int, string>();
 
                     foreach (string portName in serialPortList)
                     {
@@ -265,8 +265,8 @@ namespace GalnoNex.Infrastructure.Shell
 
                                 Splash.SetStatus("Checking " + portName);
 
-                                if (dictBuff.ContainsKey(portNumber))
-                                    desc = dictBuff[portNumber];
+                                if (portNames.ContainsKey(portNumber))
+                                    desc = portNames[portNumber];
                                 else
                                 {
                                     try
@@ -294,7 +294,7 @@ namespace GalnoNex.Infrastructure.Shell
 
                                     Trace.WriteLine("Adding " + portNumber + " (" + desc + ")");
 
-                                    dictBuff.Add(portNumber, desc);
+                                    portNames.Add(portNumber, desc);
                                 }
                             }
                         }
@@ -302,9 +302,9 @@ namespace GalnoNex.Infrastructure.Shell
                             Trace.WriteLine("Ignoring " + portName);
                     }
 
-                    RootWorkItem.State["PortNames"] = dictBuff;
+                    RootWorkItem.State["PortNames"] = portNames;
 
-                    if (dictBuff.Count == 0)
+                    if (portNames.Count == 0)
                     {
                         Trace.WriteLine("No valid ports were found.");
                         MessageBox.Show("No COM ports were found.  GalnoNex can not run without at least one COM port.");
