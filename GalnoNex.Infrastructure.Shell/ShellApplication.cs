@@ -130,14 +130,14 @@ namespace GalnoNex.Infrastructure.Shell
                 try
                 {
 
-                    CustomTraceListener CTL = new CustomTraceListener(Application.StartupPath);
+                    CustomTraceListener traceListener = new CustomTraceListener(Application.StartupPath);
 
-                    Trace.Listeners.Add(CTL);
+                    Trace.Listeners.Add(traceListener);
                     Trace.Listeners[1].Name = "Custom";
 
 
                     if (ApplicationSettings.StaticSettings.ViewTrace)
-                        CTL.Show();
+                        traceListener.Show();
                 }
                 catch
                 {
