@@ -91,8 +91,7 @@ namespace GalnoNex.Infrastructure.Shell
             string Command = split_val[1];
             string WrkIdent = split_val[2];
 
-            ScriptObject TempObj = new ScriptObject(Double.Parse(Time), Command, WrkIdent);
-            scripts.Add(TempObj);
+            scripts.Add(new ScriptObject(Double.Parse(Time), Command, WrkIdent));
         }
 
         public void StartScript()
