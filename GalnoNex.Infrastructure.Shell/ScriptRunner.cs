@@ -47,15 +47,15 @@ namespace GalnoNex.Infrastructure.Shell
         private void ScriptTimer_Tick(object sender, EventArgs e)
         {
             double Timeperiod = GetTickCount() - startTime;
-            ScriptObject Buff = scripts[CurIndex];
+            ScriptObject step = scripts[CurIndex];
 
-            double toCompare = (Buff.Time * 1000);
+            double toCompare = (step.Time * 1000);
             double comp_value = Timeperiod - 10;
 
             if (toCompare <= comp_value)
             {
                 if (DeviceCommand != null)
-                    DeviceCommand(this, new DataEventArgs<string[]>(new string[] { Buff.WorkIdentifier, Buff.Command }));
+                    DeviceCommand(this, new DataEventArgs<string[]>(new string[] { step.WorkIdentifier, step.Command }));
 
                 CurIndex++;
 
