@@ -42,7 +42,7 @@ namespace GalnoNex.Infrastructure.Shell
             set { w_time = value; }
         }
 
-        uint startTime = new uint();
+        uint startTime = 0;
         
         private void ScriptTimer_Tick(object sender, EventArgs e)
         {
