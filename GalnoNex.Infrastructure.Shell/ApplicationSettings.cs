@@ -11,14 +11,14 @@ namespace GalnoNex.Infrastructure.Shell
 
     public static void LoadFromFile()
     {
-      System.Xml.Serialization.XmlSerializer _ser = new System.Xml.Serialization.XmlSerializer(typeof(ApplicationSettings));
+      System.Xml.Serialization.XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(typeof(ApplicationSettings));
       string filename = System.Windows.Forms.Application.StartupPath + "\\state\\application_settings.xml";
       ApplicationSettings.StaticSettings = new ApplicationSettings();
       if (System.IO.File.Exists(filename))
       {
         using (System.IO.StreamReader reader = new System.IO.StreamReader(filename))
         {
-          ApplicationSettings.StaticSettings = (ApplicationSettings)_ser.Deserialize(reader);
+          ApplicationSettings.StaticSettings = (ApplicationSettings)serializer.Deserialize(reader);
         }
       }
     }
