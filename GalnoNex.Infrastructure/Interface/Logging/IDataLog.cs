@@ -23,7 +23,7 @@ namespace GalnoNex.Infrastructure.Interface
         void StopLogging();
     }
 
-    // The files name these enums differently from file to file; names for one thing share one value.
+    // Some values of these enums go by several names; names for one thing share one value.
 
     /// <summary>Log kinds: the view's name and the presenter's name for each.</summary>
     public enum LogType

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace GalnoNex.Infrastructure.Interface.Measurement
 {
     /// <summary>
-    /// The quantities an instrument reports. The files use several names for one quantity;
+    /// The quantities an instrument reports. Some quantities go by several names;
     /// those names share one value (Volume = VolumetricFlow, Mass = MassFlow, Total = Totalizer).
     /// Value 0 is the non-measured DeviceStatus.
     /// </summary>
