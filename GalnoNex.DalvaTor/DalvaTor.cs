@@ -151,19 +151,19 @@ namespace GalnoNex.DalvaTor
 			_guid = Guid.NewGuid();
 			this.COMPort = COMPort;
 
-			XmlSerializer serializer1 = new XmlSerializer(typeof(DeviceRegisterList));
+			XmlSerializer serializer = new XmlSerializer(typeof(DeviceRegisterList));
 
 			if (File.Exists(Application.StartupPath + @"\support files\translation\Mappings.xml"))
 			{
 				Trace.WriteLine("Loading mappings");
-				using (TextReader textReader1 = new StreamReader(Application.StartupPath + @"\support files\translation\Mappings.xml"))
-					_mappings = (DeviceRegisterList)serializer1.Deserialize(textReader1);
+				using (TextReader textReader = new StreamReader(Application.StartupPath + @"\support files\translation\Mappings.xml"))
+					_mappings = (DeviceRegisterList)serializer.Deserialize(textReader);
 			}
 			else if (File.Exists(Application.StartupPath + @"\Mappings.xml"))
 				{
 					Trace.WriteLine("Loading mappings");
-					using (TextReader textReader1 = new StreamReader(Application.StartupPath + @"\Mappings.xml"))
-						_mappings = (DeviceRegisterList)serializer1.Deserialize(textReader1);
+					using (TextReader textReader = new StreamReader(Application.StartupPath + @"\Mappings.xml"))
+						_mappings = (DeviceRegisterList)serializer.Deserialize(textReader);
 				}
 				else
 				{
@@ -178,7 +178,7 @@ namespace GalnoNex.DalvaTor
         {
             try
             {
-                XmlSerializer serializer1 = new XmlSerializer(typeof(DeviceRegisterList));
+                XmlSerializer serializer = new XmlSerializer(typeof(DeviceRegisterList));
                 Trace.WriteLine("Characterizing " + _name);
                 RegisterTranslationService t_service = new RegisterTranslationService(registers);
                 _info = t_service.TranslateInfo();
@@ -238,13 +238,13 @@ namespace GalnoNex.DalvaTor
                 {
                     _defaultRegisters = new DeviceRegisterList();
                     _defaultRegisters.AddRange(registers);
-                    using (TextWriter textWriter1 = new StreamWriter(defaults_path + registers.FindByLocation(76).value + ".xml"))
-                        serializer1.Serialize(textWriter1, _defaultRegisters);
+                    using (TextWriter textWriter = new StreamWriter(defaults_path + registers.FindByLocation(76).value + ".xml"))
+                        serializer.Serialize(textWriter, _defaultRegisters);
                 }
                 else
                 {
-                    using (TextReader textReader1 = new StreamReader(defaults_path + registers.FindByLocation(76).value + ".xml"))
-                        _defaultRegisters = (DeviceRegisterList)serializer1.Deserialize(textReader1);
+                    using (TextReader textReader = new StreamReader(defaults_path + registers.FindByLocation(76).value + ".xml"))
+                        _defaultRegisters = (DeviceRegisterList)serializer.Deserialize(textReader);
                 }
 
                 foreach (MeasurementParameter p in _measuredParameters)
