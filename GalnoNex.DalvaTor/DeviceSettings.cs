@@ -15,24 +15,24 @@ namespace GalnoNex.DalvaTor
 
     public static void SaveToFile()
     {
-      System.Xml.Serialization.XmlSerializer _ser = new System.Xml.Serialization.XmlSerializer(typeof(DeviceSettings));
+      System.Xml.Serialization.XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(typeof(DeviceSettings));
       string filename = System.Windows.Forms.Application.StartupPath + "\\state\\device_configuration.xml";
       using (System.IO.StreamWriter writer = new System.IO.StreamWriter(filename, false))
       {
-        _ser.Serialize(writer, (object)DeviceSettings.StaticSettings);
+        serializer.Serialize(writer, (object)DeviceSettings.StaticSettings);
       }
     }
 
     public static void LoadFromFile()
     {
-      System.Xml.Serialization.XmlSerializer _ser = new System.Xml.Serialization.XmlSerializer(typeof(DeviceSettings));
+      System.Xml.Serialization.XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(typeof(DeviceSettings));
       string filename = System.Windows.Forms.Application.StartupPath + "\\state\\device_configuration.xml";
       DeviceSettings.StaticSettings = new DeviceSettings();
       if (System.IO.File.Exists(filename))
       {
         using (System.IO.StreamReader reader = new System.IO.StreamReader(filename))
         {
-          DeviceSettings.StaticSettings = (DeviceSettings)_ser.Deserialize(reader);
+          DeviceSettings.StaticSettings = (DeviceSettings)serializer.Deserialize(reader);
         }
       }
     }
