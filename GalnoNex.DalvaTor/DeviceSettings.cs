@@ -19,7 +19,7 @@ namespace GalnoNex.DalvaTor
       string filename = System.Windows.Forms.Application.StartupPath + "\\state\\device_configuration.xml";
       using (System.IO.StreamWriter writer = new System.IO.StreamWriter(filename, false))
       {
-        serializer.Serialize(writer, (object)DeviceSettings.StaticSettings);
+        serializer.Serialize(writer, DeviceSettings.StaticSettings);
       }
     }
 
