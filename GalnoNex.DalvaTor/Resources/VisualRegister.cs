@@ -19,7 +19,7 @@ namespace GalnoNex.DalvaTor.Resources
 
       this.SuspendLayout();
 
-      int X = 70, yOff = 37;
+      int xOffset = 70, xStep = 37;
 
       for (int i = 0; i < 16; i++)
       {
@@ -27,7 +27,7 @@ namespace GalnoNex.DalvaTor.Resources
 
         _bits[i].BitNumber = 16 - i;
         _bits[i].Size = new Size(37, 20);
-        _bits[i].Location = new Point(X + (i * yOff), 1);
+        _bits[i].Location = new Point(xOffset + (i * xStep), 1);
         _bits[i].ValueChanged += new System.EventHandler<Microsoft.Practices.CompositeUI.Utility.DataEventArgs<int>>(VisualRegister_ValueChanged);
 
         this.Controls.Add(_bits[i]);
