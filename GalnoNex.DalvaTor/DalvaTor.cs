@@ -612,11 +612,10 @@ namespace GalnoNex.DalvaTor
 		{
 			try
 			{
-				string temp = toTrim;
-				string temp2 = temp.Substring(temp.IndexOf("=") + 1);
-				temp2.Trim();
+				string afterEquals = toTrim.Substring(toTrim.IndexOf("=") + 1);
+				afterEquals.Trim();
 
-				string cleaned = Regex.Replace(temp2, @"[A-Za-z]", "");
+				string cleaned = Regex.Replace(afterEquals, @"[A-Za-z]", "");
 				return cleaned.Trim();
 			}
 			catch (Exception ex)
