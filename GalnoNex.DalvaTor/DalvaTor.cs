@@ -126,13 +126,12 @@ namespace GalnoNex.DalvaTor
 		{
 			get
 			{
-                List<MethodInfo> ScriptableMethods = new List<MethodInfo>()
+                return new List<MethodInfo>()
 				{
 					typeof(DalvaTor).GetMethod("GetCurrentMeasurement"),
 					typeof(DalvaTor).GetMethod("ChangeSetPoint", new Type[] { typeof(double) }),
 					typeof(DalvaTor).GetMethod("Tare")
 				};
-				return ScriptableMethods;
 			}
 		}
 
