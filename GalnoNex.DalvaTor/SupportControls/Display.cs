@@ -164,7 +164,7 @@ namespace GalnoNex.DalvaTor.SupportControls
             {
             if (allow_resize)
             {
-                double percent = (double)Width / (double)start_width;
+                double percent = (double)Width / start_width;
                 Height = (int)(start_height * percent);
                 resize_font(PressureData, percent, AnchorStyles.Top, AnchorStyles.Left);
                 resize_font(TemperatureData, percent, AnchorStyles.Top, AnchorStyles.None);
