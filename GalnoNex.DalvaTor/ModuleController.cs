@@ -82,8 +82,8 @@ namespace GalnoNex.DalvaTor
                 if (DeviceFactory == null)
                 {
                     DeviceFactory = WorkItem.RootWorkItem.Items.Get<DeviceFactory>("DeviceFactory");
-                    DeviceFactory.OnDeviceOnline += (o, ex) => { OnItemsRefreshing(); };
-                    DeviceFactory.OnDeviceOffline += (o, ex) => { OnItemsRefreshing(); };
+                    DeviceFactory.OnDeviceOnline += (o, e) => { OnItemsRefreshing(); };
+                    DeviceFactory.OnDeviceOffline += (o, e) => { OnItemsRefreshing(); };
                 }
 
                 try
