@@ -138,12 +138,12 @@ namespace GalnoNex.DalvaTor.WorkItems.SupportControls
             // The && chain stops at the first failure: if Temperature fails, then Volumetric Flow,
             // Mass Flow, Set Point and Total are neither tested nor logged, and false is returned.
             // The leading true does not change the result.
-            return true && TextExpression(pressureControl, "Pressure")
-                && TextExpression(temperatureControl, "Temperature")
-                && TextExpression(volumeControl, "Volumetric Flow")
-                && TextExpression(massControl, "Mass Flow")
-                && TextExpression(setpointControl, "Set Point")
-                && TextExpression(totalControl, "Total");
+            return true && TestExpression(pressureControl, "Pressure")
+                && TestExpression(temperatureControl, "Temperature")
+                && TestExpression(volumeControl, "Volumetric Flow")
+                && TestExpression(massControl, "Mass Flow")
+                && TestExpression(setpointControl, "Set Point")
+                && TestExpression(totalControl, "Total");
         }
 
         private void ResetTextBox()
@@ -168,7 +168,7 @@ namespace GalnoNex.DalvaTor.WorkItems.SupportControls
             richTextBox1.ScrollToCaret();
         }
 
-        private bool TextExpression(MeasurementOptionsControl control, string descript)
+        private bool TestExpression(MeasurementOptionsControl control, string descript)
         {
             // A null or empty expression counts as passed and logs nothing. A pass logs as "Mass
             // Flow: Passed / <result> <units>" with the row's units; a failure logs the result
