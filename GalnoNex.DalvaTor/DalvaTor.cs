@@ -632,7 +632,7 @@ namespace GalnoNex.DalvaTor
 		{
 			try
 			{
-				List<string> processed_split = cleanSpiltString(toParse);
+				List<string> processed_split = cleanSplitString(toParse);
 				
 				//assigns the floats, first
 				foreach (ParameterType pt in expectedOrder)
@@ -676,7 +676,7 @@ namespace GalnoNex.DalvaTor
 		}
 
         //trims leading and training whitespace and splits the text via whitespace
-		private List<string> cleanSpiltString(string toProcess)
+		private List<string> cleanSplitString(string toProcess)
 		{
 			//trims leading and training whitespace and splits the text via whitespace
 			toProcess = toProcess.Trim();
