@@ -112,8 +112,8 @@ namespace GalnoNex.DalvaTor.Resources
                     try
                     {
                         //test evaulation
-                        string expToEvaulate = _customExpression.Text.Replace("value", "1");
-                        EvaluationService.EvalToString(expToEvaulate);
+                        string expToEvaluate = _customExpression.Text.Replace("value", "1");
+                        EvaluationService.EvalToString(expToEvaluate);
                         p.Expression = _customExpression.Text;
                     }
                     catch
@@ -171,8 +171,8 @@ namespace GalnoNex.DalvaTor.Resources
                 }
                 try
                 {
-                    string expToEvaulate = _customExpression.Text.Replace("value", val.ToString(System.Globalization.CultureInfo.InvariantCulture));
-                    MessageBox.Show(EvaluationService.EvalToString(expToEvaulate) + " " + _customUnits.Text);
+                    string expToEvaluate = _customExpression.Text.Replace("value", val.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                    MessageBox.Show(EvaluationService.EvalToString(expToEvaluate) + " " + _customUnits.Text);
                 }
                 catch (JScriptException jse)
                 {
