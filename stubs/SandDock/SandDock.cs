@@ -112,11 +112,3 @@ namespace TD.SandDock
         }
     }
 }
-
-namespace SandDock
-{
-    // The bare namespace `SandDock` is named by a using line in 001 (SupportControls/AlarmStatus.cs); this type makes it exist.
-    public static class NamespaceMarker
-    {
-    }
-}
