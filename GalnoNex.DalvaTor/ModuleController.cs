@@ -144,15 +144,13 @@ namespace GalnoNex.DalvaTor
 
             try
             {
+                DeviceViewWorkItem window = WorkItem.Items.Get<DeviceViewWorkItem>(item.WorkItemIdentifier);
+                if (window == null)
                 {
-                    DeviceViewWorkItem window = WorkItem.Items.Get<DeviceViewWorkItem>(item.WorkItemIdentifier);
-                    if (window == null)
-                    {
-                        window = WorkItem.Items.AddNew<DeviceViewWorkItem>(item.WorkItemIdentifier);
-                    }
-
-                    window.Show(WorkItem.Workspaces["MainWorkspace"], item.WorkItemIdentifier);
+                    window = WorkItem.Items.AddNew<DeviceViewWorkItem>(item.WorkItemIdentifier);
                 }
+
+                window.Show(WorkItem.Workspaces["MainWorkspace"], item.WorkItemIdentifier);
             }
             catch (Exception e)
             {
