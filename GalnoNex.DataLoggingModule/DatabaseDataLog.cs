@@ -380,10 +380,12 @@ namespace GalnoNex.DataLoggingModule
             _isLogging = false;
             try
             {
-                while (_databaseConnection != null && _databaseConnection.State == System.Data.ConnectionState.Executing)
-                { System.Threading.Thread.Sleep(10); }
                 if (_databaseConnection != null)
+                {
+                    while (_databaseConnection.State == System.Data.ConnectionState.Executing)
+                    { System.Threading.Thread.Sleep(10); }
                     _databaseConnection.Close();
+                }
 
                 foreach (LogDataHolder hold in _holders)
                 {
