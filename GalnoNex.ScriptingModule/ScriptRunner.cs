@@ -326,11 +326,7 @@ namespace GalnoNex.ScriptingModule
                 }
 
                 // The last pass closes the log, so its file is released and the next run opens its own.
-                if (FileWriter != null)
-                {
-                    FileWriter.Close();
-                    FileWriter = null;
-                }
+                CloseLog();
                 IsScriptRunning = false;
             });
             // Returns at once; the passes run on the new thread.
@@ -353,14 +349,19 @@ namespace GalnoNex.ScriptingModule
                     Thread.Sleep(100);
             }
 
+            CloseLog();
+
+            if (OnCanceling != null)
+                OnCanceling(this, new Infrastructure.Interface.EventArgs<string>(""));
+        }
+
+        private void CloseLog()
+        {
             if (FileWriter != null)
             {
                 FileWriter.Close();
                 FileWriter = null;
             }
-
-            if (OnCanceling != null)
-                OnCanceling(this, new Infrastructure.Interface.EventArgs<string>(""));
         }
 
         /// <summary>
